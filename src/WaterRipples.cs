@@ -13,24 +13,6 @@ using System.Collections.Generic;
 
 namespace QUASAREL {
 
-    #region 外观风格
-
-    /// <summary>
-    /// 外观风格
-    /// </summary>
-    public enum WaterRipplesStyles {
-        /// <summary>
-        /// 圆形
-        /// </summary>
-        Circle,
-        /// <summary>
-        /// 四边形
-        /// </summary>
-        Quadrangle,
-    }
-
-    #endregion
-
     #region WaterRipples
 
     /// <summary>

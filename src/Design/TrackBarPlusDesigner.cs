@@ -21,7 +21,7 @@ namespace QUASAREL.Design
 				{
 					// Any value other than the two horizontal ones counts as vertical.
 					TrackBarPlusOrientations mTrackBarPlusOrientations = (TrackBarPlusOrientations)property1.GetValue(mTrackBarPlus);
-					if (mTrackBarPlusOrientations == TrackBarPlusOrientations.Horizontal || mTrackBarPlusOrientations == TrackBarPlusOrientations.HorizontalBottom)
+					if (mTrackBarPlusOrientations == TrackBarPlusOrientations.HorizontalTop || mTrackBarPlusOrientations == TrackBarPlusOrientations.HorizontalBottom)
 					{
 						return base.SelectionRules & ~(SelectionRules.TopSizeable | SelectionRules.BottomSizeable);
 					}

@@ -1,0 +1,45 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using QUASAREL;
+
+namespace QUASAREL.Example
+{
+    /// <summary>
+    /// Opens one window with each control of the library and a little sample content.
+    /// </summary>
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(640, 420), BackColor = Color.WhiteSmoke };
+
+            Label status = new Label() { Location = new Point(20, 380), AutoSize = true, Text = "Drag the dial, click the buttons." };
+
+            AngleLabel angleLabel = new AngleLabel() { Text = "AngleLabel", Font = new Font(form.Font.FontFamily, 11f) };
+            angleLabel.Angle = 30;
+            angleLabel.Location = new Point(20, 30);
+
+            IntAngle intAngle = new IntAngle() { Location = new Point(160, 20), Size = new Size(90, 90), AngleVisible = true, ReferenceAngleLineVisible = true };
+            intAngle.AngleChanged += (sender, e) => { angleLabel.Angle = intAngle.Angle; status.Text = "IntAngle: " + intAngle.Angle; };
+
+            ButtonPlus buttonPlus = new ButtonPlus() { Text = "ButtonPlus", Location = new Point(280, 30), Size = new Size(110, 32), TextAlign = ContentAlignment.MiddleCenter };
+            int clicks = 0;
+            buttonPlus.Click += (sender, e) => { status.Text = "ButtonPlus clicked " + (++clicks) + " time(s)"; };
+
+            ToggleButton toggleButton = new ToggleButton() { Text = "ToggleButton", Location = new Point(410, 30), Size = new Size(110, 32) };
+            toggleButton.CheckedChanged += (sender, e) => { status.Text = "ToggleButton checked: " + toggleButton.Checked; };
+
+            WaterRipples waterRipples = new WaterRipples() { Location = new Point(20, 150), Size = new Size(120, 120), Value = 45 };
+            WaterRipples waterRipplesSquare = new WaterRipples() { Location = new Point(160, 150), Size = new Size(120, 120), Value = 70, Style = WaterRipplesStyles.Quadrangle };
+
+            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, status });
+            waterRipples.AnimationEnabled = true;
+            waterRipplesSquare.AnimationEnabled = true;
+
+            Application.Run(form);
+        }
+    }
+}
