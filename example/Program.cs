@@ -35,7 +35,26 @@ namespace QUASAREL.Example
             WaterRipples waterRipples = new WaterRipples() { Location = new Point(20, 150), Size = new Size(120, 120), Value = 45 };
             WaterRipples waterRipplesSquare = new WaterRipples() { Location = new Point(160, 150), Size = new Size(120, 120), Value = 70, Style = WaterRipplesStyles.Quadrangle };
 
-            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, status });
+            SingleAccordion accordion = new SingleAccordion() { Location = new Point(420, 100), Size = new Size(200, 270), Multiple = false };
+            accordion.Nodes.Add(new SingleAccordionLabelNode() { Text = "SingleAccordion" });
+            foreach (string category in new[] { "Fruit", "Vegetables" })
+            {
+                SingleAccordionCategoryNode categoryNode = new SingleAccordionCategoryNode() { Text = category };
+                for (int i = 1; i <= 4; i++)
+                {
+                    categoryNode.Childrens.Add(new SingleAccordionContentNode() { Text = category + " " + i });
+                }
+                accordion.Nodes.Add(categoryNode);
+            }
+            for (int i = 1; i <= 5; i++)
+            {
+                accordion.Nodes.Add(new SingleAccordionContentNode() { Text = "Item " + i });
+            }
+            accordion.SelectedNodeChanged += (sender, e) => { status.Text = "SingleAccordion selected: " + (accordion.SelectedNode == null ? "none" : accordion.SelectedNode.Text); };
+            CheckBox multiple = new CheckBox() { Text = "Multiple", Location = new Point(420, 72), AutoSize = true };
+            multiple.CheckedChanged += (sender, e) => { accordion.Multiple = multiple.Checked; };
+
+            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, status });
             waterRipples.AnimationEnabled = true;
             waterRipplesSquare.AnimationEnabled = true;
 

@@ -1582,7 +1582,7 @@ namespace QUASAREL
         /// <summary>
         /// 初始化需要初始化的控件内变量
         /// </summary>
-        private void InitializeRectangle()
+        internal void InitializeRectangle()
         {
             // Skipped while a batch of expand changes is in progress; the batch rebuilds once at
             // the end.

@@ -571,7 +571,7 @@ namespace QUASAREL
                     {
                         // Reversing mirrors the elapsed time so the slide resumes from its current
                         // offset instead of jumping.
-                        node.MouseAnimationUsedTime = node.GetMouseAnimationAllTime() - node.MouseAnimationUsedTime;
+                        node.MouseAnimationUsedTime = GetProperty_MouseAnimationAllTimer(node) - node.MouseAnimationUsedTime;
                     }
                     node.MouseAnimationStatus = SingleAccordionNodeMouseAnimationStatuss.MouseEntering;
                     if (mouseAnimationList.IndexOf(node) == -1)
@@ -586,7 +586,7 @@ namespace QUASAREL
                 {
                     if (node.MouseAnimationStatus == SingleAccordionNodeMouseAnimationStatuss.MouseEntering)
                     {
-                        node.MouseAnimationUsedTime = node.GetMouseAnimationAllTime() - node.MouseAnimationUsedTime;
+                        node.MouseAnimationUsedTime = GetProperty_MouseAnimationAllTimer(node) - node.MouseAnimationUsedTime;
                     }
                     node.MouseAnimationStatus = SingleAccordionNodeMouseAnimationStatuss.MouseLeaveing;
                     if (mouseAnimationList.IndexOf(node) == -1)

@@ -735,4 +735,34 @@ namespace QUASAREL
         /// <summary> 折叠过程 </summary>
         Collapseing
     }
+
+    /// <summary>
+    /// 节点鼠标移入动画是否启用 (Auto 采用通用样式设置)
+    /// </summary>
+    public enum SingleAccordionMouseAnimationEnableds
+    {
+        /// <summary> 采用通用样式设置 </summary>
+        Auto,
+
+        /// <summary> 启用 </summary>
+        True,
+
+        /// <summary> 不启用 </summary>
+        False
+    }
+
+    /// <summary>
+    /// 节点图片是否显示 (Auto 采用通用样式设置)
+    /// </summary>
+    public enum SingleAccordionNodeImageVisibles
+    {
+        /// <summary> 采用通用样式设置 </summary>
+        Auto,
+
+        /// <summary> 显示 </summary>
+        True,
+
+        /// <summary> 不显示 </summary>
+        False
+    }
 }

@@ -48,7 +48,7 @@ namespace QUASAREL
 
 
         [Description("上下外边距"), Category("杂项"), PropertyOrder(-186)]
-        [DefaultValue(typeof(LRMargin), "-1, -1")]
+        [DefaultValue(typeof(TBMargin), "-1, -1")]
         public TBMargin TBMargin
         {
             get { return tBMargin; }
@@ -61,7 +61,7 @@ namespace QUASAREL
                 if (tBMargin == value) { return; }
                 tBMargin = value;
 
-                Invalidate();
+                InitializeInvalidate();
             }
         }
         TBMargin tBMargin = new TBMargin(-1, -1);
@@ -448,6 +448,24 @@ namespace QUASAREL
         int mouseAnimationUsedTime = 0;
 
 
+
+
+        /// <summary>
+        /// 复制节点 (不属于任何控件和父节点)
+        /// </summary>
+        /// <param name="childrens">是否同时复制子节点</param>
+        public virtual SingleAccordionNode Copy(bool childrens)
+        {
+            // The settings are copied as they are; the place in a control and the layout and
+            // animation state are not.
+            SingleAccordionNode node = (SingleAccordionNode)MemberwiseClone();
+            node.parent = null;
+            node.owner = null;
+            node.rect = Rectangle.Empty;
+            node.mouseAnimationStatus = SingleAccordionNodeMouseAnimationStatuss.MouseLeave;
+            node.mouseAnimationUsedTime = 0;
+            return node;
+        }
 
 
         /// <summary>

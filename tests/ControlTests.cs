@@ -1,58 +1,15 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace QUASAREL.Tests
 {
     /// <summary>
-    /// Builds the real controls on a shown Form and drives them through their own input handlers.
+    /// The first five controls, each on a shown Form and driven through its own input handlers.
     /// </summary>
-    public class ControlTests : IDisposable
+    public class ControlTests : FormTest
     {
-        private readonly Form form = new Form() { ClientSize = new Size(400, 300) };
-
-        public ControlTests()
-        {
-            form.Show();
-        }
-
-        public void Dispose()
-        {
-            form.Dispose();
-        }
-
-        /// <summary>
-        /// Calls one of the control's protected input handlers, as the window procedure would.
-        /// </summary>
-        private static void Raise(Control control, string handler, EventArgs e)
-        {
-            MethodInfo method = control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null);
-            method.Invoke(control, new object[] { e });
-        }
-
-        private static MouseEventArgs Mouse(int x, int y)
-        {
-            return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-        }
-
-        /// <summary>
-        /// Pumps the message loop for the given time, so the shared animation timer ticks.
-        /// </summary>
-        private static void Pump(int milliseconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
-        }
-
         [Fact]
         public void AngleLabel_RotationResizesAroundItsCentre()
         {
@@ -107,8 +64,7 @@ namespace QUASAREL.Tests
             button.Click += (sender, e) => clicks++;
             button.Invalidated += (sender, e) => paints++;
 
-            Raise(button, "OnMouseDown", Mouse(10, 10));
-            Raise(button, "OnMouseUp", Mouse(10, 10));
+            Click(button, 10, 10);
             Assert.Equal(1, clicks);
             Assert.Equal(DialogResult.OK, form.DialogResult);
 
@@ -156,17 +112,14 @@ namespace QUASAREL.Tests
             int changed = 0;
             toggle.CheckedChanged += (sender, e) => changed++;
 
-            Raise(toggle, "OnMouseDown", Mouse(5, 5));
-            Raise(toggle, "OnMouseUp", Mouse(5, 5));
+            Click(toggle, 5, 5);
             Assert.True(toggle.Checked);
-            Raise(toggle, "OnMouseDown", Mouse(5, 5));
-            Raise(toggle, "OnMouseUp", Mouse(5, 5));
+            Click(toggle, 5, 5);
             Assert.False(toggle.Checked);
             Assert.Equal(2, changed);
 
             toggle.AutoCheck = false;
-            Raise(toggle, "OnMouseDown", Mouse(5, 5));
-            Raise(toggle, "OnMouseUp", Mouse(5, 5));
+            Click(toggle, 5, 5);
             Assert.False(toggle.Checked);
         }
 

@@ -398,7 +398,7 @@ namespace QUASAREL.Design {
                         tvControl.SelectedNode.Text = ((SingleAccordionCategoryNode)tvControl.SelectedNode.Tag).Text;
                     }
                     else {
-                        tvControl.SelectedNode.Text = ((SingleAccordionContentNode)tvControl.SelectedNode.Tag).Text;
+                        tvControl.SelectedNode.Text = ((SingleAccordionNode)tvControl.SelectedNode.Tag).Text;
                     }
                 }
             }
