@@ -14,7 +14,7 @@ namespace QUASAREL.Example
         private static void Main()
         {
             Application.EnableVisualStyles();
-            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(640, 420), BackColor = Color.WhiteSmoke };
+            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 420), BackColor = Color.WhiteSmoke };
 
             Label status = new Label() { Location = new Point(20, 380), AutoSize = true, Text = "Drag the dial, click the buttons." };
 
@@ -54,7 +54,23 @@ namespace QUASAREL.Example
             CheckBox multiple = new CheckBox() { Text = "Multiple", Location = new Point(420, 72), AutoSize = true };
             multiple.CheckedChanged += (sender, e) => { accordion.Multiple = multiple.Checked; };
 
-            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, status });
+            TabControlPlus tabControl = new TabControlPlus() { Location = new Point(650, 72), Size = new Size(230, 230) };
+            Bitmap icon = new Bitmap(16, 16);
+            using (Graphics g = Graphics.FromImage(icon))
+            {
+                g.FillEllipse(Brushes.SeaGreen, 1, 1, 14, 14);
+            }
+            for (int i = 1; i <= 6; i++)
+            {
+                TabPagePlus page = new TabPagePlus() { Text = "Page " + i, Ico = i == 1 ? icon : null };
+                page.Controls.Add(new Label() { Text = "Content of page " + i, Location = new Point(10, 10), AutoSize = true });
+                tabControl.TabPages.Add(page);
+            }
+            tabControl.TabItemCloseClickedAfter += (sender, e) => { status.Text = "TabControlPlus closed " + e.TabPage.Text; };
+            ComboBox alignment = new ComboBox() { Location = new Point(650, 40), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(TabControlPlusTabBarAlignments)) };
+            alignment.SelectedIndexChanged += (sender, e) => { tabControl.TabBarAlignment = (TabControlPlusTabBarAlignments)alignment.SelectedItem; };
+
+            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, status });
             waterRipples.AnimationEnabled = true;
             waterRipplesSquare.AnimationEnabled = true;
 

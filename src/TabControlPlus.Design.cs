@@ -701,11 +701,11 @@ namespace QUASAREL
                 else
                 {
                     // In this layout the buttons take a full bottom row. The tab strip is
-                    // shortened by the scroll strip height whenever scrolling or any global button
-                    // is shown, and gets the full band height only when neither is shown.
+                    // shortened by that row's height whenever scrolling or any global button is
+                    // shown, and gets the full band height only when neither is shown.
                     if (this.tabbar_navigation_visualstatus || GetGlobalCustomButttonVisualstatus())
                     {
-                        this.tabbar_items_c_rect = new Rectangle(this.tabbar_c_rect.X, this.tabbar_c_rect.Y, this.tabbar_c_rect.Width, this.tabbar_c_rect.Height - this.tabbar_navigation_c_rect.Height);
+                        this.tabbar_items_c_rect = new Rectangle(this.tabbar_c_rect.X, this.tabbar_c_rect.Y, this.tabbar_c_rect.Width, this.tabbar_c_rect.Height - this.tabbar_globalcustombuttton_c_rect.Height);
                     }
                     else
                     {
