@@ -14,9 +14,9 @@ namespace QUASAREL.Example
         private static void Main()
         {
             Application.EnableVisualStyles();
-            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 420), BackColor = Color.WhiteSmoke };
+            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 460), BackColor = Color.WhiteSmoke };
 
-            Label status = new Label() { Location = new Point(20, 380), AutoSize = true, Text = "Drag the dial, click the buttons." };
+            Label status = new Label() { Location = new Point(20, 430), AutoSize = true, Text = "Drag the dial, click the buttons." };
 
             AngleLabel angleLabel = new AngleLabel() { Text = "AngleLabel", Font = new Font(form.Font.FontFamily, 11f) };
             angleLabel.Angle = 30;
@@ -70,7 +70,33 @@ namespace QUASAREL.Example
             ComboBox alignment = new ComboBox() { Location = new Point(650, 40), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(TabControlPlusTabBarAlignments)) };
             alignment.SelectedIndexChanged += (sender, e) => { tabControl.TabBarAlignment = (TabControlPlusTabBarAlignments)alignment.SelectedItem; };
 
-            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, status });
+            DropDownListPlusItemCollection fruit = new DropDownListPlusItemCollection();
+            foreach (string name in new[] { "Apple", "Banana", "Cherry", "Date", "Elderberry", "Fig", "Grape", "Kiwi", "Lemon", "Mango" })
+            {
+                fruit.Add(new DropDownListPlusItem() { Text = name, Enabled = name != "Banana", Image = name == "Cherry" ? icon : null });
+            }
+            DropDownListPlus single = new DropDownListPlus() { Location = new Point(20, 310), Size = new Size(180, 30) };
+            single.DropDownButton.DropDownFullArea = true;
+            single.ListItemsStyle.ItemImageVisible = true;
+            single.ListItemsStyle.MaxHeight = 160;
+            single.BindItemsSource(fruit);
+            DropDownListPlusItemCollection colours = new DropDownListPlusItemCollection();
+            foreach (string name in new[] { "Red", "Green", "Blue", "Cyan" })
+            {
+                colours.Add(new DropDownListPlusItem() { Text = name });
+            }
+            DropDownListPlus multi = new DropDownListPlus() { Location = new Point(210, 310), Size = new Size(200, 30), MultiSelect = true };
+            multi.ClearButton.Visible = true;
+            multi.ContentItemsStyle.ItemClearVisible = true;
+            multi.ListItemsStyle.LocateVisible = true;
+            multi.BindItemsSource(colours);
+            DropDownListPlus empty = new DropDownListPlus() { Location = new Point(20, 360), Size = new Size(180, 30) };
+            empty.BindItemsSource(new DropDownListPlusItemCollection());
+            EventHandler showSelection = (sender, e) => { status.Text = "DropDownListPlus selected: " + string.Join(", ", Array.ConvertAll(((DropDownListPlus)sender).SelectedItems, i => i.Text)); };
+            single.SelectedItemsChanged += showSelection;
+            multi.SelectedItemsChanged += showSelection;
+
+            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, single, multi, empty, status });
             waterRipples.AnimationEnabled = true;
             waterRipplesSquare.AnimationEnabled = true;
 

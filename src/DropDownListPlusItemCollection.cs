@@ -183,11 +183,11 @@ namespace QUASAREL
         /// <summary>
         /// 取 DropDownListPlusItem 节点信息
         /// </summary>
-        public BreadcrumbBarItem Find(int index)
+        public DropDownListPlusItem Find(int index)
         {
             if (index >= 0 && index < Count)
             {
-                return (BreadcrumbBarItem)dropDownListPlusItemList[index];
+                return (DropDownListPlusItem)dropDownListPlusItemList[index];
             }
             return null;
         }
