@@ -14,9 +14,9 @@ namespace QUASAREL.Example
         private static void Main()
         {
             Application.EnableVisualStyles();
-            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 460), BackColor = Color.WhiteSmoke };
+            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 530), BackColor = Color.WhiteSmoke };
 
-            Label status = new Label() { Location = new Point(20, 430), AutoSize = true, Text = "Drag the dial, click the buttons." };
+            Label status = new Label() { Location = new Point(20, 500), AutoSize = true, Text = "Drag the dial, click the buttons." };
 
             AngleLabel angleLabel = new AngleLabel() { Text = "AngleLabel", Font = new Font(form.Font.FontFamily, 11f) };
             angleLabel.Angle = 30;
@@ -96,7 +96,29 @@ namespace QUASAREL.Example
             single.SelectedItemsChanged += showSelection;
             multi.SelectedItemsChanged += showSelection;
 
-            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, single, multi, empty, status });
+            Procedure procedure = new Procedure() { Location = new Point(20, 410), Size = new Size(400, 32) };
+            foreach (string step in new[] { "Order", "Pay", "Ship", "Receive" })
+            {
+                procedure.Items.Add(new ProcedureItem() { Text = step, TipText = "Step: " + step });
+            }
+            procedure.ActiveIndex = 1;
+
+            CommandButton commandButton = new CommandButton() { Location = new Point(440, 410) };
+            foreach (string command in new[] { "Day", "Week", "Month" })
+            {
+                commandButton.Commands.Add(new CommandButtonCommand() { Command = command, Text = command });
+            }
+            commandButton.SelectedCommand = commandButton.Commands[0];
+            commandButton.Selecting += (sender, e) => { status.Text = "CommandButton selects " + e.SelectCommand.Text; };
+
+            BreadcrumbBar breadcrumbBar = new BreadcrumbBar() { Location = new Point(20, 455), Size = new Size(400, 28) };
+            foreach (string part in new[] { "Home", "Documents", "Reports", "2026" })
+            {
+                breadcrumbBar.Items.Add(new BreadcrumbBarItem() { Text = part });
+            }
+            breadcrumbBar.ItemOperated += (sender, e) => { status.Text = "BreadcrumbBar selected " + e.Item.Text; };
+
+            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, single, multi, empty, procedure, commandButton, breadcrumbBar, status });
             waterRipples.AnimationEnabled = true;
             waterRipplesSquare.AnimationEnabled = true;
 
