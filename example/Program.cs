@@ -14,9 +14,9 @@ namespace QUASAREL.Example
         private static void Main()
         {
             Application.EnableVisualStyles();
-            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 530), BackColor = Color.WhiteSmoke };
+            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 560), BackColor = Color.WhiteSmoke };
 
-            Label status = new Label() { Location = new Point(20, 500), AutoSize = true, Text = "Drag the dial, click the buttons." };
+            Label status = new Label() { Location = new Point(20, 530), AutoSize = true, Text = "Drag the dial, click the buttons." };
 
             AngleLabel angleLabel = new AngleLabel() { Text = "AngleLabel", Font = new Font(form.Font.FontFamily, 11f) };
             angleLabel.Angle = 30;
@@ -118,7 +118,16 @@ namespace QUASAREL.Example
             }
             breadcrumbBar.ItemOperated += (sender, e) => { status.Text = "BreadcrumbBar selected " + e.Item.Text; };
 
-            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, single, multi, empty, procedure, commandButton, breadcrumbBar, status });
+            MultidropSlide slide = new MultidropSlide() { Location = new Point(440, 455), Size = new Size(280, 90) };
+            slide.Items.Add(new MultidropSlideLump() { Title = "Low", SelfValue = 20 });
+            slide.Items.Add(new MultidropSlideLump() { Title = "Mid", SelfValue = 45 });
+            slide.Items.Add(new MultidropSlideLump() { Title = "Lock", SelfValue = 75, LumpLocked = true });
+            slide.ValueFormat += (sender, e) => { e.ValueFormat = e.Lump.SelfValue.ToString("0") + "%"; };
+
+            AnomalyButton anomalyButton = new AnomalyButton() { Location = new Point(750, 470), Size = new Size(130, 70), Text = "Anomaly", ShapeItems = "0,35;40,0;130,10;100,70;20,60", FocusGradualLocation = new PointFR(45, 25), FocusGradualRadius = 30 };
+            anomalyButton.Click += (sender, e) => { status.Text = "AnomalyButton clicked"; };
+
+            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, single, multi, empty, procedure, commandButton, breadcrumbBar, slide, anomalyButton, status });
             waterRipples.AnimationEnabled = true;
             waterRipplesSquare.AnimationEnabled = true;
 
