@@ -14,7 +14,7 @@ namespace QUASAREL.Example
         private static void Main()
         {
             Application.EnableVisualStyles();
-            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(900, 560), BackColor = Color.WhiteSmoke };
+            Form form = new Form() { Text = "QUASAREL", ClientSize = new Size(1160, 560), BackColor = Color.WhiteSmoke };
 
             Label status = new Label() { Location = new Point(20, 530), AutoSize = true, Text = "Drag the dial, click the buttons." };
 
@@ -127,7 +127,35 @@ namespace QUASAREL.Example
             AnomalyButton anomalyButton = new AnomalyButton() { Location = new Point(750, 470), Size = new Size(130, 70), Text = "Anomaly", ShapeItems = "0,35;40,0;130,10;100,70;20,60", FocusGradualLocation = new PointFR(45, 25), FocusGradualRadius = 30 };
             anomalyButton.Click += (sender, e) => { status.Text = "AnomalyButton clicked"; };
 
-            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, single, multi, empty, procedure, commandButton, breadcrumbBar, slide, anomalyButton, status });
+            Meter meter = new Meter() { Location = new Point(970, 80), Size = new Size(160, 160), Value = 40 };
+            TrackBarPlus horizontalBar = new TrackBarPlus() { Location = new Point(910, 30), Size = new Size(230, 30), Value = 40 };
+            TrackBarPlus verticalBar = new TrackBarPlus() { Location = new Point(915, 80), Orientation = TrackBarPlusOrientations.VerticalRight, Size = new Size(30, 160), Value = 40, Style = TrackBarPlusStyles.InnerCircle };
+            foreach (TrackBarPlus bar in new[] { horizontalBar, verticalBar })
+            {
+                bar.GradualColors.Add(new TrackBarPlusGradualColor() { Position = 0, Color = Color.SeaGreen });
+                bar.GradualColors.Add(new TrackBarPlusGradualColor() { Position = 0.5f, Color = Color.Gold });
+                bar.GradualColors.Add(new TrackBarPlusGradualColor() { Position = 1, Color = Color.Tomato });
+                bar.ValueChanged += (sender, e) => { meter.Value = ((TrackBarPlus)sender).Value; };
+            }
+            meter.GradualColors.Add(new MeterGradualColor() { Position = 0, Color = Color.SeaGreen });
+            meter.GradualColors.Add(new MeterGradualColor() { Position = 0.5f, Color = Color.Gold });
+            meter.GradualColors.Add(new MeterGradualColor() { Position = 1, Color = Color.Tomato });
+
+            ImageSlide imageSlide = new ImageSlide() { Location = new Point(910, 260), Size = new Size(230, 150) };
+            Image[] pictures = new Image[3];
+            Color[] pictureColours = { Color.SteelBlue, Color.SeaGreen, Color.IndianRed };
+            for (int i = 0; i < pictures.Length; i++)
+            {
+                pictures[i] = new Bitmap(230, 150);
+                using (Graphics g = Graphics.FromImage(pictures[i]))
+                {
+                    g.Clear(pictureColours[i]);
+                    g.DrawString("Image " + (i + 1), new Font(form.Font.FontFamily, 16f), Brushes.White, 60, 50);
+                }
+            }
+            imageSlide.Images = pictures;
+
+            form.Controls.AddRange(new Control[] { angleLabel, intAngle, buttonPlus, toggleButton, waterRipples, waterRipplesSquare, accordion, multiple, tabControl, alignment, single, multi, empty, procedure, commandButton, breadcrumbBar, slide, anomalyButton, horizontalBar, verticalBar, meter, imageSlide, status });
             waterRipples.AnimationEnabled = true;
             waterRipplesSquare.AnimationEnabled = true;
 
