@@ -84,7 +84,19 @@ namespace QUASAREL
         /// </summary>
         internal Color GetArcColor(float position)
         {
-            MeterGradualColor[] colors = GradualColors.Cast<MeterGradualColor>().OrderBy(c => c.Position).ToArray();
+            return GetArcColor(GetSortedColors(), position);
+        }
+
+        private MeterGradualColor[] GetSortedColors()
+        {
+            return GradualColors.Cast<MeterGradualColor>().OrderBy(c => c.Position).ToArray();
+        }
+
+        /// <summary>
+        /// The colours come sorted by position, so a paint sorts them once for the whole arc.
+        /// </summary>
+        private Color GetArcColor(MeterGradualColor[] colors, float position)
+        {
             if (colors.Length == 0) return ForeColor;
             if (position <= colors[0].Position) return colors[0].Color;
             for (int i = 1; i < colors.Length; i++)
@@ -110,11 +122,12 @@ namespace QUASAREL
             PointF centre = new PointF(dial.X + size / 2f, dial.Y + size / 2f);
 
             // The arc is drawn in one-degree pieces, each in the colour at its place.
+            MeterGradualColor[] colors = GetSortedColors();
             using (Pen arc_pen = new Pen(ForeColor, thickness))
             {
                 for (int i = 0; i < SweepAngle; i++)
                 {
-                    arc_pen.Color = GetArcColor((i + 0.5f) / SweepAngle);
+                    arc_pen.Color = GetArcColor(colors, (i + 0.5f) / SweepAngle);
                     g.DrawArc(arc_pen, dial, StartAngle + i, 1.5f);
                 }
             }

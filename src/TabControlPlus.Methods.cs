@@ -323,14 +323,20 @@ namespace QUASAREL
 			target = is_commom ? commom_sb : new SolidBrush(own);
 		}
 
+		/// <summary>
+		/// 导航按钮是否还能向前 / 向后滚动
+		/// </summary>
+		private bool CanScrollPrev { get { return tabbar_navigation_offset > 0; } }
+		private bool CanScrollNext { get { return tabbar_navigation_offset < GetNavigationMaxOffset(); } }
+
 		private void GetDrawPrevButtonColorBrush(ref SolidBrush back_sb, ref SolidBrush arrow_sb)
 		{
-			GetDrawNavigationButtonColorBrush(NavigationPrevButton, tabbar_navigation_offset > 0, ref back_sb, ref arrow_sb);
+			GetDrawNavigationButtonColorBrush(NavigationPrevButton, CanScrollPrev, ref back_sb, ref arrow_sb);
 		}
 
 		private void GetDrawNextButtonColorBrush(ref SolidBrush back_sb, ref SolidBrush arrow_sb)
 		{
-			GetDrawNavigationButtonColorBrush(NavigationNextButton, tabbar_navigation_offset < GetNavigationMaxOffset(), ref back_sb, ref arrow_sb);
+			GetDrawNavigationButtonColorBrush(NavigationNextButton, CanScrollNext, ref back_sb, ref arrow_sb);
 		}
 
 		/// <summary>
@@ -345,14 +351,21 @@ namespace QUASAREL
 
 		private void GetDrawPrevButtonImage(ref Image image, ref bool is_dispose)
 		{
-			is_dispose = !(tabbar_navigation_offset > 0);
-			image = is_dispose ? ControlHelper.CreateDisabledImage(NavigationPrevButton.Image) : NavigationPrevButton.Image;
+			GetDrawNavigationButtonImage(NavigationPrevButton, CanScrollPrev, ref image, ref is_dispose);
 		}
 
 		private void GetDrawNextButtonImage(ref Image image, ref bool is_dispose)
 		{
-			is_dispose = !(tabbar_navigation_offset < GetNavigationMaxOffset());
-			image = is_dispose ? ControlHelper.CreateDisabledImage(NavigationNextButton.Image) : NavigationNextButton.Image;
+			GetDrawNavigationButtonImage(NavigationNextButton, CanScrollNext, ref image, ref is_dispose);
+		}
+
+		/// <summary>
+		/// A button that can scroll no further shows a grey copy of its image, disposed after use.
+		/// </summary>
+		private static void GetDrawNavigationButtonImage(TabControlPlusNavigationButton button, bool enabled, ref Image image, ref bool is_dispose)
+		{
+			is_dispose = !enabled;
+			image = is_dispose ? ControlHelper.CreateDisabledImage(button.Image) : button.Image;
 		}
 		#endregion
 

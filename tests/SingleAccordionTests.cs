@@ -134,7 +134,7 @@ namespace QUASAREL.Tests
 
             SingleAccordionCategoryNode copy = (SingleAccordionCategoryNode)categoryA.Copy(false);
             Assert.Equal("A", copy.Text);
-            Assert.Equal(0, copy.Childrens.Count);
+            Assert.Empty(copy.Childrens);
             Assert.Null(copy.Owner);
             Assert.Equal(3, ((SingleAccordionCategoryNode)categoryA.Copy(true)).Childrens.Cast<SingleAccordionContentNode>().Count(n => n.Parent != categoryA));
         }
