@@ -132,7 +132,7 @@ namespace QUASAREL
         }
 
         /// <summary>
-        /// 鼠标所在步骤的 TipText 显示为提示
+        /// 鼠标进入另一个步骤时，在鼠标下方显示该步骤的 TipText；不在步骤上或 TipText 为空时隐藏提示
         /// </summary>
         protected override void OnMouseMove(MouseEventArgs e)
         {
@@ -144,14 +144,17 @@ namespace QUASAREL
             }
             if (item == mouseenterItem) return;
             mouseenterItem = item;
-            toolTip.SetToolTip(this, item == null ? null : item.TipText);
+            if (item == null || string.IsNullOrEmpty(item.TipText))
+                toolTip.Hide(this);
+            else
+                toolTip.Show(item.TipText, this, e.X, e.Y + SystemInformation.CursorSize.Height);
         }
 
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
             mouseenterItem = null;
-            toolTip.SetToolTip(this, null);
+            toolTip.Hide(this);
         }
 
         protected override void Dispose(bool disposing)

@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -35,8 +37,21 @@ namespace QUASAREL.Tests
                 Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(220, 3).ToArgb());
             }
 
+            // Mono's ToolTip keeps the tip it shows in its private tooltip_window.
+            Control tip = (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(procedure.toolTip);
             Raise(procedure, "OnMouseMove", Mouse(250, 15));
-            Assert.Equal("Tip 2", procedure.toolTip.GetToolTip(procedure));
+            Assert.True(tip.Visible);
+            Assert.Equal("Tip 2", tip.Text);
+            // A tip under the pointer would take the mouse from the control and hide itself again.
+            Assert.False(tip.Bounds.Contains(procedure.PointToScreen(new Point(250, 15))));
+            Raise(procedure, "OnMouseMove", Mouse(150, 15));
+            Assert.Equal("Tip 1", tip.Text);
+            procedure.Items[0].TipText = "";
+            Raise(procedure, "OnMouseMove", Mouse(50, 15));
+            Assert.False(tip.Visible);
+            Raise(procedure, "OnMouseMove", Mouse(250, 15));
+            Raise(procedure, "OnMouseLeave", EventArgs.Empty);
+            Assert.False(tip.Visible);
 
             // Removing steps lowers ActiveIndex to the last one left.
             procedure.Items.RemoveAt(2);
