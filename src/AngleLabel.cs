@@ -334,8 +334,11 @@ namespace QUASAREL
             m.RotateAt(Angle, new PointF(textRect.X + textRect.Width / 2f, textRect.Y + textRect.Height / 2f));
             path.Transform(m);
             // The region is the text rectangle rotated about its own centre, so only the rotated
-            // text area is painted and hit-tested.
+            // text area is painted and hit-tested. The replaced region is disposed.
+            Region oldRegion = this.Region;
             this.Region = new Region(path);
+            if (oldRegion != null) oldRegion.Dispose();
+            path.Dispose();
             m.Dispose();
         }
     }

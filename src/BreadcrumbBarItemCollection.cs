@@ -243,10 +243,14 @@ namespace QUASAREL
                 throw new ArgumentException("BreadcrumbBarItem选项不应该同时被添加到多个地方，请先从原有地方移除再添加");
             }
 
-            // An index past the end appends the item.
+            // An index past the end appends the item, and a negative one puts it first.
             if (index > Count)
             {
                 index = Count;
+            }
+            if (index < 0)
+            {
+                index = 0;
             }
 
             // The new order is built in a separate list and swapped in at the end. Example: with
@@ -318,9 +322,12 @@ namespace QUASAREL
             {
                 throw new ArgumentNullException("item");
             }
-            // If the item is not in the list, the list is left unchanged, but the bar is still
-            // laid out again.
-            item.Owner = null;
+            // If the item is not in the list, the list and the item's Owner are left unchanged,
+            // but the bar is still laid out again.
+            if (navigationBarItemList.Contains(item))
+            {
+                item.Owner = null;
+            }
             navigationBarItemList.Remove(item);
 
             if (owner != null)

@@ -34,9 +34,10 @@ namespace QUASAREL
         /// </summary>
         private void DetachImageListHandler(object sender, EventArgs e)
         {
-            // Once the list is disposed, the reference is dropped so painting never pulls images
-            // from a disposed list. The indexer is not resynced here.
+            // Once the list is disposed, the reference is dropped, in the indexer too, so painting
+            // never pulls images from a disposed list.
             imageList = null;
+            imageIndexer.SyncIndexer(null);
         }
 
         #endregion
@@ -812,8 +813,8 @@ namespace QUASAREL
             GraphicsPath gp = new GraphicsPath();
             if (RoundEnabled)
             {
-                // The path allocated above is replaced here, and only the returned path is
-                // disposed.
+                // The path allocated above is disposed and replaced here.
+                gp.Dispose();
                 gp = ControlHelper.AdjustRectangleShapePath(ClientRectangle);
             }
             else

@@ -341,9 +341,10 @@ namespace QUASAREL
             {
                 throw new ArgumentException("CommandButtonCommand选项不应该同时被添加到多个地方，请先从原有地方移除再添加");
             }
-            // An index past the end appends. A negative index skips the first loop and puts the
-            // item first, so -3 on a list of 2 gives [new, a, b].
+            // An index past the end appends. A negative index puts the item first, so -3 on a
+            // list of 2 gives [new, a, b].
             if (index > Count) { index = Count; }
+            if (index < 0) { index = 0; }
             ArrayList newList = new ArrayList();
             // 插入index之前的所有元素
             for (int i = 0; i < index; i++)
@@ -398,7 +399,11 @@ namespace QUASAREL
             {
                 throw new ArgumentNullException("item");
             }
-            item.Owner = null;
+            // An item of another list keeps its Owner.
+            if (commandButtonCommandList.Contains(item))
+            {
+                item.Owner = null;
+            }
             commandButtonCommandList.Remove(item);
             if (owner != null)
             {

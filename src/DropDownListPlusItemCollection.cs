@@ -222,10 +222,15 @@ namespace QUASAREL
                 }
             }
             item.Owner = this;
-            // An index past the end appends, e.g. index 10 with 3 items inserts at 3.
+            // An index past the end appends, e.g. index 10 with 3 items inserts at 3, and a
+            // negative one inserts first.
             if (index > Count)
             {
                 index = Count;
+            }
+            if (index < 0)
+            {
+                index = 0;
             }
 
             // The list is rebuilt as a new ArrayList (the items before index, then the new item,
@@ -285,8 +290,12 @@ namespace QUASAREL
         public void Remove(DropDownListPlusItem item)
         {
             ValidBind();
-            // Clearing Owner lets the item be added to a collection again later.
-            item.Owner = null;
+            // Clearing Owner lets the item be added to a collection again later. An item of
+            // another collection keeps its Owner.
+            if (item.Owner == this)
+            {
+                item.Owner = null;
+            }
             dropDownListPlusItemList.Remove(item);
         }
 
@@ -310,9 +319,19 @@ namespace QUASAREL
             get { return (DropDownListPlusItem)dropDownListPlusItemList[index]; }
             set
             {
-                // The replaced item's Owner is cleared so that item can be reused.
+                // The replaced item's Owner is cleared so that item can be reused. The new item
+                // must belong to no collection yet, as with Insert.
                 ValidBind();
+                if (value == null)
+                {
+                    throw new ArgumentNullException("value");
+                }
+                if (value.Owner != null)
+                {
+                    throw new ArgumentException(value.Owner == this ? " DropDownListPlusItem 不允许重复性添加到当前集合" : " DropDownListPlusItem 已经被添加到其他集合中");
+                }
                 ((DropDownListPlusItem)dropDownListPlusItemList[index]).Owner = null;
+                value.Owner = this;
                 dropDownListPlusItemList[index] = value;
             }
         }
@@ -322,9 +341,11 @@ namespace QUASAREL
             get { return dropDownListPlusItemList[index]; }
             set
             {
-                ValidBind();
-                ((DropDownListPlusItem)dropDownListPlusItemList[index]).Owner = null;
-                dropDownListPlusItemList[index] = value;
+                if (value != null && !(value is DropDownListPlusItem))
+                {
+                    throw new ArgumentException("DropDownListPlusItem");
+                }
+                this[index] = (DropDownListPlusItem)value;
             }
         }
 

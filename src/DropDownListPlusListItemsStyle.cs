@@ -132,9 +132,9 @@ namespace QUASAREL
             get { return maxHeight; }
             set
             {
-                // Zero and negative input are ignored, not clamped, so the stored value stays as
-                // it was. Only the initializer gives the automatic value 0.
-                if (this.maxHeight == value || !(value > 0)) return;
+                // Negative input is ignored, not clamped, so the stored value stays as it was. 0
+                // gives back the automatic height.
+                if (this.maxHeight == value || !(value >= 0)) return;
                 this.maxHeight = value;
             }
 

@@ -290,9 +290,11 @@ namespace QUASAREL {
             if (lump == null) {
                 throw new ArgumentNullException("lump");
             }
-            // Owner is cleared even when the thumb is not in this list, because ArrayList.Remove
-            // silently ignores a missing item.
-            lump.Owner = null;
+            // Owner is cleared only when the thumb is in this list; ArrayList.Remove silently
+            // ignores a missing item.
+            if (multidropSlideLumpList.Contains(lump)) {
+                lump.Owner = null;
+            }
             multidropSlideLumpList.Remove(lump);
             if (owner != null) {
                 owner.InitializeRectangle();

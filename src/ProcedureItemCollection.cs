@@ -119,7 +119,7 @@ namespace QUASAREL
 
         /// <summary>
         /// An index above Count is clamped to Count and appends the item. Example: with 3 items,
-        /// Insert(7, x) places x at index 3.
+        /// Insert(7, x) places x at index 3. A negative index puts the item first.
         /// </summary>
         public void Insert(int index, object value)
         {
@@ -132,6 +132,8 @@ namespace QUASAREL
                 throw new ArgumentException("ProcedureItem选项不应该同时被添加到多个地方，请先从原有地方移除再添加");
             if (index > Count)
                 index = Count;
+            if (index < 0)
+                index = 0;
             // Builds a new list of the items before index, the new item, then the rest, and
             // replaces the old list in one step.
             ArrayList NewList = new ArrayList();
@@ -171,15 +173,16 @@ namespace QUASAREL
         }
 
         /// <summary>
-        /// Owner is cleared even when the item is not in this list. Afterwards ActiveIndex is
-        /// pulled back to the last valid index, or -1 when the list is empty.
+        /// Owner is cleared only when the item is in this list. Afterwards ActiveIndex is pulled
+        /// back to the last valid index, or -1 when the list is empty.
         /// </summary>
         public void Remove(ProcedureItem item)
         {
             if (item == null)
                 throw new ArgumentNullException("item");
 
-            item.Owner = null;
+            if (procedureItemList.Contains(item))
+                item.Owner = null;
             procedureItemList.Remove(item);
 
             if (owner != null)

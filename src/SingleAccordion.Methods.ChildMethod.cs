@@ -615,9 +615,9 @@ namespace QUASAREL
             // shown.
             displayRectangle = new Rectangle(ClientRectangle.X + border, ClientRectangle.Y + border, ClientRectangle.Width - border * 2, ClientRectangle.Height - border * 2);
 
-            // Only the width follows the resize; the content height stays as it is, since a resize
-            // does not change node heights.
-            realityRectangle = new Rectangle(displayRectangle.X, displayRectangle.Y, displayRectangle.Width, realityRectangle.Height);
+            // The width follows the resize, and the scroll offset is clamped again to the new
+            // display height, so a taller control leaves no gap below the last node.
+            UpdateRealityRectangle();
 
             UpdateAllNodeRectangle();
 
@@ -1210,8 +1210,7 @@ namespace QUASAREL
         {
             if (node == null) { throw new ArgumentNullException("node"); }
 
-            // -1 means the node takes the DPI-scaled style distance. A node's own value is
-            // returned unscaled.
+            // -1 means the node takes the style distance; either is DPI-scaled.
             if (node.LRAnimationDistance == -1)
             {
                 if (node is SingleAccordionCategoryNode)
@@ -1228,7 +1227,7 @@ namespace QUASAREL
                 }
             }
 
-            return node.LRAnimationDistance;
+            return (int)Math.Ceiling(node.LRAnimationDistance * ScaleDpi);
         }
 
         /// <summary>

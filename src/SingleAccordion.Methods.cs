@@ -110,7 +110,7 @@ namespace QUASAREL
                     if (node is SingleAccordionCategoryNode)
                     {
                         SingleAccordionCategoryNode category_node = (SingleAccordionCategoryNode)node;
-                        if (category_node.Rect.Top <= mouseLocation.Y && !(mouseLocation.Y > category_node.Rect.Bottom))
+                        if (category_node.Rect.Top <= mouseLocation.Y && mouseLocation.Y < category_node.Rect.Bottom)
                         {
                             return category_node;
                         }

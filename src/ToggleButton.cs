@@ -815,12 +815,14 @@ namespace QUASAREL
         }
 
         /// <summary>
-        /// Runs when the attached ImageList is disposed. It drops the reference so painting no
-        /// longer uses the disposed list.
+        /// Runs when the attached ImageList is disposed. It drops the reference, in both indexers
+        /// too, so painting no longer uses the disposed list.
         /// </summary>
         private void DetachImageListHandler(object sender, EventArgs e)
         {
             this.imageList = null;
+            this.icoUnCheckedIndexer.SyncIndexer(null);
+            this.icoCheckedIndexer.SyncIndexer(null);
         }
 
         /// <summary>
@@ -1168,6 +1170,7 @@ namespace QUASAREL
             GraphicsPath path = new GraphicsPath();
             if (this.RoundEnabled)
             {
+                path.Dispose();
                 path = ControlHelper.AdjustRectangleShapePath(base.ClientRectangle);
             }
             else

@@ -410,10 +410,10 @@ namespace QUASAREL {
             get => this.value;
             set {
                 // The value is clamped to 0..100, so 120 is stored as 100. ValueChanged is raised
-                // after the repaint is requested.
-                if (this.value == value) return;
+                // after the repaint is requested, and only when the clamped value differs.
                 if (value > 100) value = 100;
                 if (value < 0) value = 0;
+                if (this.value == value) return;
                 this.value = value;
                 Invalidate();
                 OnValueChanged(new EventArgs());

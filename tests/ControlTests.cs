@@ -102,6 +102,15 @@ namespace QUASAREL.Tests
             Assert.Equal(-1, button.IcoIndex);
             button.Ico = null;
             Assert.Null(button.Ico);
+
+            // A disposed list is let go, and so is the icon it gave.
+            ImageList disposed = new ImageList();
+            disposed.Images.Add(new Bitmap(16, 16));
+            button.ImageList = disposed;
+            button.IcoIndex = 0;
+            disposed.Dispose();
+            Assert.Null(button.ImageList);
+            Assert.Null(button.Ico);
         }
 
         [Fact]

@@ -102,6 +102,11 @@ namespace QUASAREL.Tests
             Raise(popup, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, slide.X, slide.Y + 500, 0));
             Assert.Equal(10 * 30 - popup.viewRect.Height, popup.scrollY);
             Assert.Equal(popup.viewRect.Bottom, popup.GetItemRectangle(9).Bottom);
+
+            // MaxHeight 0 gives back the automatic height, room for all ten here.
+            list.ListItemsStyle.MaxHeight = 0;
+            popup.InitializeRectangle();
+            Assert.Equal(10 * 30, popup.viewRect.Height);
         }
 
         [Fact]

@@ -91,6 +91,10 @@ namespace QUASAREL.Tests
             Assert.Equal(oneWide, buttons.Width);
             buttons.Commands.Remove(first);
             Assert.Null(buttons.SelectedCommand);
+            // A negative index inserts first.
+            CommandButtonCommand third = new CommandButtonCommand() { Text = "Third" };
+            buttons.Commands.Insert(-1, third);
+            Assert.Same(third, buttons.Commands[0]);
         }
 
         [Fact]

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace QUASAREL.Tests
@@ -118,6 +121,37 @@ namespace QUASAREL.Tests
             accordion.ExpandCollapse(categoryA, true, false);
             accordion.ExpandCollapse(categoryB, true, false);
             Assert.Equal(new[] { categoryA, categoryB }, accordion.FindExpand());
+        }
+
+        [Fact]
+        public void NodeCollectionEditor_RenamesALabelAndLoadsAgainAfterOk()
+        {
+            Form form = null;
+            EditorService service = new EditorService(accordion, "Nodes", dialog: dialog =>
+            {
+                form = dialog;
+                dialog.Show();
+                TreeView tree = dialog.Controls.OfType<TreeView>().Single();
+                PropertyGrid grid = dialog.Controls.OfType<PropertyGrid>().Single();
+                tree.SelectedNode = tree.Nodes[0];
+                // The grid sets the label's Text, then raises PropertyValueChanged for its row.
+                GridItem root = grid.SelectedGridItem;
+                while (root.Parent != null) { root = root.Parent; }
+                IEnumerable<GridItem> Rows(GridItem item) => new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(Rows));
+                GridItem text = Rows(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "Text");
+                text.PropertyDescriptor.SetValue(grid.SelectedObject, "Renamed");
+                typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new PropertyValueChangedEventArgs(text, "Label") });
+                Assert.Equal("Renamed", tree.Nodes[0].Text);
+                dialog.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
+                return DialogResult.OK;
+            });
+            service.Edit();
+            Assert.Equal("Renamed", accordion.Nodes[0].Text);
+            Assert.Equal(3, ((SingleAccordionCategoryNode)accordion.Nodes[1]).Childrens.Count);
+
+            // The designer shows the same form again for the next edit.
+            form.GetType().GetProperty("EditValue").SetValue(form, accordion.Nodes);
+            Assert.Equal(8, form.Controls.OfType<TreeView>().Single().Nodes.Count);
         }
 
         [Fact]

@@ -91,9 +91,9 @@ namespace QUASAREL.Design
             SolidBrush eleBr2 = new SolidBrush(alphaColor);
             e.Graphics.FillRectangle(eleBr, new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width/2, e.Bounds.Height));
             if(!(alphaColor == Color.Empty || alphaColor==Color.Transparent) )
-                e.Graphics.DrawLine(ele, e.Bounds.Width/2 +1, e.Bounds.Y, e.Bounds.Width/2+1, e.Bounds.Bottom - 2);
+                e.Graphics.DrawLine(ele, e.Bounds.X + e.Bounds.Width/2 +1, e.Bounds.Y, e.Bounds.X + e.Bounds.Width/2+1, e.Bounds.Bottom - 2);
 
-            e.Graphics.FillRectangle(eleBr2, new Rectangle(e.Bounds.Width / 2, e.Bounds.Y, e.Bounds.Width / 2, e.Bounds.Height));
+            e.Graphics.FillRectangle(eleBr2, new Rectangle(e.Bounds.X + e.Bounds.Width / 2, e.Bounds.Y, e.Bounds.Width / 2, e.Bounds.Height));
 
             eleBr.Dispose();
             eleBr2.Dispose();

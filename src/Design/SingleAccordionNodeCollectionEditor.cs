@@ -576,8 +576,8 @@ namespace QUASAREL.Design {
                     }
                 }
                 this.Items = objs;
-                this.tvControl.Dispose();
-                this.tvControl = null;
+                // The tree is emptied, not disposed: the editor shows this same form again.
+                this.tvControl.Nodes.Clear();
             }
             /// <summary>
             /// Minimal site for the property grid. It has no container, is not in design mode, and

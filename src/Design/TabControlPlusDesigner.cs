@@ -204,9 +204,8 @@ namespace QUASAREL.Design
 				rectangle1.Height = rectangle1.Height - 1;
 				pe.Graphics.DrawRectangle(pen1, rectangle1);
 				pen1.Dispose();
-
-				base.OnPaintAdornments(pe);
 			}
+			base.OnPaintAdornments(pe);
 		}
 
 		protected override void WndProc(ref Message m)
@@ -220,8 +219,8 @@ namespace QUASAREL.Design
 				// used instead.
 				case 123:
 					{
-						int num2 = this.SignedLOWORD((int)m.LParam);
-						int num3 = this.SignedHIWORD((int)m.LParam);
+						int num2 = this.SignedLOWORD((int)m.LParam.ToInt64());
+						int num3 = this.SignedHIWORD((int)m.LParam.ToInt64());
 						if (((num2 == -1) && (num3 == -1)))
 						{
 							Point point1 = Cursor.Position;
