@@ -188,46 +188,45 @@ namespace QUASAREL.Design
 		}
 		protected override void OnPaintAdornments(PaintEventArgs pe)
 		{
-			TabControlPlus tabControlPlus1 = (TabControlPlus)Control;
-			if (tabControlPlus1 != null && tabControlPlus1.Visible && tabControlPlus1.TabCount < 1)
+			TabControlPlus tabCtrl = (TabControlPlus)Control;
+			if (tabCtrl != null && tabCtrl.Visible && tabCtrl.TabCount < 1)
 			{
 				// The dashed outline is drawn only while there are no pages, lighter on a dark
 				// background and darker on a light one, so the empty control stays visible.
-				Pen pen1 = new Pen(this.Control.BackColor.GetBrightness() < 0.5 ? ControlPaint.Light(this.Control.BackColor) : ControlPaint.Dark(this.Control.BackColor), 1)
+				Pen pen = new Pen(this.Control.BackColor.GetBrightness() < 0.5 ? ControlPaint.Light(this.Control.BackColor) : ControlPaint.Dark(this.Control.BackColor), 1)
 				{
 					DashStyle = System.Drawing.Drawing2D.DashStyle.Dash
 				};
-				Rectangle rectangle1 = this.Control.ClientRectangle;
+				Rectangle rectangle = this.Control.ClientRectangle;
 				// Width and height are cut by 1 because DrawRectangle covers one pixel past its
 				// size, which would put the right and bottom edges outside the client area.
-				rectangle1.Width = rectangle1.Width - 1;
-				rectangle1.Height = rectangle1.Height - 1;
-				pe.Graphics.DrawRectangle(pen1, rectangle1);
-				pen1.Dispose();
+				rectangle.Width = rectangle.Width - 1;
+				rectangle.Height = rectangle.Height - 1;
+				pe.Graphics.DrawRectangle(pen, rectangle);
+				pen.Dispose();
 			}
 			base.OnPaintAdornments(pe);
 		}
 
 		protected override void WndProc(ref Message m)
 		{
-			int num1 = m.Msg;
 			//显示右键菜单
-			switch (num1)
+			switch (m.Msg)
 			{
 				// Message 123 is the context-menu request. Its coordinates are signed 16-bit
 				// values, and (-1, -1) means it came from the keyboard, so the cursor position is
 				// used instead.
 				case 123:
 					{
-						int num2 = this.SignedLOWORD((int)m.LParam.ToInt64());
-						int num3 = this.SignedHIWORD((int)m.LParam.ToInt64());
-						if (((num2 == -1) && (num3 == -1)))
+						int x = this.SignedLOWORD((int)m.LParam.ToInt64());
+						int y = this.SignedHIWORD((int)m.LParam.ToInt64());
+						if (x == -1 && y == -1)
 						{
-							Point point1 = Cursor.Position;
-							num2 = point1.X;
-							num3 = point1.Y;
+							Point position = Cursor.Position;
+							x = position.X;
+							y = position.Y;
 						}
-						this.OnContextMenu(num2, num3);
+						this.OnContextMenu(x, y);
 						return;
 
 					}
@@ -309,32 +308,32 @@ namespace QUASAREL.Design
 
 				MemberDescriptor member = TypeDescriptor.GetProperties(tabCtrl)["Controls"];
 
-				TabPagePlus mounPage = (TabPagePlus)host.CreateComponent(typeof(TabPagePlus));
+				TabPagePlus tabPage = (TabPagePlus)host.CreateComponent(typeof(TabPagePlus));
 				if (!addingOnInitialize)
 				{
 					RaiseComponentChanging(member);
 				}
-				mounPage.Padding = new Padding(3);
+				tabPage.Padding = new Padding(3);
 
 				// 获取name
-				string mounPageName = null;
+				string tabPageName = null;
 				// The new page's Text is set to its site-assigned Name, so the tab shows the same
 				// caption as the component name.
-				PropertyDescriptor mounPageNameProp = TypeDescriptor.GetProperties(mounPage)["Name"];
-				if (mounPageNameProp != null && mounPageNameProp.PropertyType == typeof(string))
+				PropertyDescriptor tabPageNameProp = TypeDescriptor.GetProperties(tabPage)["Name"];
+				if (tabPageNameProp != null && tabPageNameProp.PropertyType == typeof(string))
 				{
-					mounPageName = (string)mounPageNameProp.GetValue(mounPage);
+					tabPageName = (string)tabPageNameProp.GetValue(tabPage);
 				}
-				if (mounPageName != null)
+				if (tabPageName != null)
 				{
-					PropertyDescriptor mounPageTextProp = TypeDescriptor.GetProperties(mounPage)["Text"];
-					if (mounPageTextProp != null)
+					PropertyDescriptor tabPageTextProp = TypeDescriptor.GetProperties(tabPage)["Text"];
+					if (tabPageTextProp != null)
 					{
-						mounPageTextProp.SetValue(mounPage, mounPageName);
+						tabPageTextProp.SetValue(tabPage, tabPageName);
 					}
 				}
 
-				tabCtrl.Controls.Add(mounPage);
+				tabCtrl.Controls.Add(tabPage);
 				// The page just added becomes the selected one.
 				tabCtrl.SelectedIndex = tabCtrl.TabCount - 1;
 				RaiseComponentChanged(member, null, null);
@@ -367,10 +366,10 @@ namespace QUASAREL.Design
 
 				// The selected page is the one removed. This path assumes SelectedTab is non-null
 				// whenever TabPages is non-empty.
-				TabPagePlus mounPage = tabCtrl.SelectedTab;
+				TabPagePlus tabPage = tabCtrl.SelectedTab;
 				try
 				{
-					trans = host.CreateTransaction(string.Format("添加选项卡 \"{0}\" 来自 \"{1}\" ", mounPage.Name, tabCtrl.Site.Name));
+					trans = host.CreateTransaction(string.Format("添加选项卡 \"{0}\" 来自 \"{1}\" ", tabPage.Name, tabCtrl.Site.Name));
 					RaiseComponentChanging(member);
 				}
 				catch (CheckoutException checkoutEvent)
@@ -383,7 +382,7 @@ namespace QUASAREL.Design
 				}
 				// DestroyComponent removes the page from the container and the form inside the
 				// open transaction, so one undo step restores it.
-				host.DestroyComponent(mounPage);
+				host.DestroyComponent(tabPage);
 				RaiseComponentChanged(member, null, null);
 			}
 			finally
@@ -420,12 +419,12 @@ namespace QUASAREL.Design
 		private TabPagePlusDesigner GetSelectedTabPageDesigner()
 		{
 			TabPagePlusDesigner designer = null;
-			TabPagePlus mounPage = ((TabControlPlus)Component).SelectedTab;
-			if (mounPage != null)
+			TabPagePlus tabPage = ((TabControlPlus)Component).SelectedTab;
+			if (tabPage != null)
 			{
 				IDesignerHost host = (IDesignerHost)GetService(typeof(IDesignerHost));
 				if (host != null)
-					designer = host.GetDesigner(mounPage) as TabPagePlusDesigner;
+					designer = host.GetDesigner(tabPage) as TabPagePlusDesigner;
 			}
 			return designer;
 		}

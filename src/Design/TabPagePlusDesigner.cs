@@ -51,21 +51,21 @@ namespace QUASAREL.Design
 			TabPagePlus mTabPagePlus = Control as TabPagePlus;
 			if (mTabPagePlus != null && mTabPagePlus.Parent != null && mTabPagePlus.Parent is TabControlPlus)
 			{
-				TabControlPlus mTabControlPlus1 = (TabControlPlus)mTabPagePlus.Parent;
+				TabControlPlus mTabControlPlus = (TabControlPlus)mTabPagePlus.Parent;
 
 				// The dashed outline is drawn only when the parent shows no content border.
-				if (mTabControlPlus1.ContentBorderThickness == 0)
+				if (mTabControlPlus.ContentBorderThickness == 0)
 				{
 					//	设计模式下，当需要的时候，就画画虚线边框
-					Pen pen1 = new Pen(this.Control.BackColor.GetBrightness() < 0.5 ? ControlPaint.Light(this.Control.BackColor) : ControlPaint.Dark(this.Control.BackColor), 1)
+					Pen pen = new Pen(this.Control.BackColor.GetBrightness() < 0.5 ? ControlPaint.Light(this.Control.BackColor) : ControlPaint.Dark(this.Control.BackColor), 1)
 					{
 						DashStyle = System.Drawing.Drawing2D.DashStyle.Dash
 					};
-					Rectangle rectangle1 = this.Control.ClientRectangle;
-					rectangle1.Width = rectangle1.Width - 1;
-					rectangle1.Height = rectangle1.Height - 1;
-					pe.Graphics.DrawRectangle(pen1, rectangle1);
-					pen1.Dispose();
+					Rectangle rectangle = this.Control.ClientRectangle;
+					rectangle.Width = rectangle.Width - 1;
+					rectangle.Height = rectangle.Height - 1;
+					pe.Graphics.DrawRectangle(pen, rectangle);
+					pen.Dispose();
 				}
 			}
 

@@ -16,11 +16,11 @@ namespace QUASAREL.Design
 			{
 				object mTrackBarPlus = this.Component;
 				//根据方向设置来控制尺寸控制柄
-				PropertyDescriptor property1 = TypeDescriptor.GetProperties(mTrackBarPlus)["Orientation"];
-				if (property1 != null)
+				PropertyDescriptor property = TypeDescriptor.GetProperties(mTrackBarPlus)["Orientation"];
+				if (property != null)
 				{
 					// Any value other than the two horizontal ones counts as vertical.
-					TrackBarPlusOrientations mTrackBarPlusOrientations = (TrackBarPlusOrientations)property1.GetValue(mTrackBarPlus);
+					TrackBarPlusOrientations mTrackBarPlusOrientations = (TrackBarPlusOrientations)property.GetValue(mTrackBarPlus);
 					if (mTrackBarPlusOrientations == TrackBarPlusOrientations.HorizontalTop || mTrackBarPlusOrientations == TrackBarPlusOrientations.HorizontalBottom)
 					{
 						return base.SelectionRules & ~(SelectionRules.TopSizeable | SelectionRules.BottomSizeable);

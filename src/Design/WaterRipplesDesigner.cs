@@ -16,29 +16,29 @@ namespace QUASAREL.Design
 		{
 			//绘制辅助外观
 			base.OnPaintAdornments(pe);
-			WaterRipples mWaterRipples1 = (WaterRipples)this.Control;
+			WaterRipples mWaterRipples = (WaterRipples)this.Control;
 			// The dashed outline is drawn only when the control has no border. It follows the
 			// Style, with a rectangle for Quadrangle and an ellipse otherwise, so it matches the
 			// visible shape.
-			if (mWaterRipples1.BorderThickness == 0)
+			if (mWaterRipples.BorderThickness == 0)
 			{
 				//	设计模式下，当需要的时候，就画画虚线边框
-				Pen pen1 = new Pen(mWaterRipples1.BackColor.GetBrightness() >= 0.5 ? ControlPaint.Dark(mWaterRipples1.BackColor) : ControlPaint.Light(mWaterRipples1.BackColor), 1)
+				Pen pen = new Pen(mWaterRipples.BackColor.GetBrightness() >= 0.5 ? ControlPaint.Dark(mWaterRipples.BackColor) : ControlPaint.Light(mWaterRipples.BackColor), 1)
 				{
 					DashStyle = System.Drawing.Drawing2D.DashStyle.Dash
 				};
-				if (mWaterRipples1.Style == WaterRipplesStyles.Quadrangle)
+				if (mWaterRipples.Style == WaterRipplesStyles.Quadrangle)
 				{
-					pe.Graphics.DrawRectangle(pen1, new Rectangle(mWaterRipples1.ClientRectangle.X, mWaterRipples1.ClientRectangle.Y, mWaterRipples1.ClientRectangle.Width - 1, mWaterRipples1.ClientRectangle.Height - 1));
+					pe.Graphics.DrawRectangle(pen, new Rectangle(mWaterRipples.ClientRectangle.X, mWaterRipples.ClientRectangle.Y, mWaterRipples.ClientRectangle.Width - 1, mWaterRipples.ClientRectangle.Height - 1));
 				}
 				else{
 					// The ellipse is inset by 1 on every side, so its 1-pixel pen stays inside the
 					// client area.
-					pe.Graphics.DrawEllipse(pen1, new Rectangle(mWaterRipples1.ClientRectangle.X + 1, mWaterRipples1.ClientRectangle.Y + 1, mWaterRipples1.ClientRectangle.Width - 2, mWaterRipples1.ClientRectangle.Height - 2));
+					pe.Graphics.DrawEllipse(pen, new Rectangle(mWaterRipples.ClientRectangle.X + 1, mWaterRipples.ClientRectangle.Y + 1, mWaterRipples.ClientRectangle.Width - 2, mWaterRipples.ClientRectangle.Height - 2));
 				}
 
 
-				pen1.Dispose();
+				pen.Dispose();
 			}
 		}
 
