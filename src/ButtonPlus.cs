@@ -473,10 +473,10 @@ namespace QUASAREL
 
             // The hover colours apply only while the pointer is over this control. The fore colour
             // is chosen from the back colour so text stays readable on either state.
-            Color backc = ControlHelper.ConvertToAutoColor(this, mouseenterobject == this ? BackEnterColor : BackNormalColor);
-            Color forec = ControlHelper.ConvertToForeColorByBackColor(this, mouseenterobject == this ? BackEnterColor : BackNormalColor, mouseenterobject == this ? ForeEnterColor : ForeNormalColor);
-            SolidBrush bgbgb = new SolidBrush(backc);
-            g.FillRectangle(bgbgb, ClientRectangle);
+            Color backColor = ControlHelper.ConvertToAutoColor(this, mouseenterobject == this ? BackEnterColor : BackNormalColor);
+            Color foreColor = ControlHelper.ConvertToForeColorByBackColor(this, mouseenterobject == this ? BackEnterColor : BackNormalColor, mouseenterobject == this ? ForeEnterColor : ForeNormalColor);
+            SolidBrush backBrush = new SolidBrush(backColor);
+            g.FillRectangle(backBrush, ClientRectangle);
 
             if (animationing)
             {
@@ -484,11 +484,11 @@ namespace QUASAREL
                 // returned for the press point, so the circle overshoots that distance by the end.
                 // Example: a value of 80 at 125 of 250 ms gives ceil(80 * 0.5 * 1.25) = 50.
                 int radius = (int)Math.Ceiling(ControlHelper.AdjustRectangleMaxRadiusForPoint(ClientRectangle, animationpoint) * animationUsedTime / animationAllTime * 10.0 / 8.0);
-                bgbgb.Color = ControlHelper.ConvertToAnimationColor(backc);
-                g.FillEllipse(bgbgb, new RectangleF(animationpoint.X - radius, animationpoint.Y - radius, radius * 2, radius * 2));
+                backBrush.Color = ControlHelper.ConvertToAnimationColor(backColor);
+                g.FillEllipse(backBrush, new RectangleF(animationpoint.X - radius, animationpoint.Y - radius, radius * 2, radius * 2));
             }
 
-            bgbgb.Dispose();
+            backBrush.Dispose();
 
 
 
@@ -562,14 +562,14 @@ namespace QUASAREL
                 {
                     textRectF.Y = ClientRectangle.Bottom - ScaledPadding.Bottom - textSizeF.Height;
                 }
-                SolidBrush fgb = new SolidBrush(forec);
-                g.DrawString(Text, Font, fgb, textRectF.X, textRectF.Y, StringFormat.GenericTypographic);
-                fgb.Dispose();
+                SolidBrush foreBrush = new SolidBrush(foreColor);
+                g.DrawString(Text, Font, foreBrush, textRectF.X, textRectF.Y, StringFormat.GenericTypographic);
+                foreBrush.Dispose();
             }
 
             // The border is drawn after content so the rounded edges cover the fill and ripple.
             // The parent's back colour is passed for the outer corners when there is a parent.
-            ControlHelper.DrawControlBorder(this, g, RoundEnabled, ControlHelper.ConvertToAutoColor(this, BorderColor), Parent != null ? Parent.BackColor : backc, backc);
+            ControlHelper.DrawControlBorder(this, g, RoundEnabled, ControlHelper.ConvertToAutoColor(this, BorderColor), Parent != null ? Parent.BackColor : backColor, backColor);
 
             if (Focused && ShowFocusCues)
             {

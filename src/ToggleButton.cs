@@ -477,15 +477,15 @@ namespace QUASAREL
                 {
                     // Delegates built from the same method and target compare equal. That is why a
                     // fresh instance can remove the handler that an earlier call attached.
-                    EventHandler handler = new EventHandler(this.RecreateImageListHandler);
-                    EventHandler handler2 = new EventHandler(this.DetachImageListHandler);
+                    EventHandler recreateHandler = new EventHandler(this.RecreateImageListHandler);
+                    EventHandler disposedHandler = new EventHandler(this.DetachImageListHandler);
                     // The old list is detached before the new one is attached. Without this, a
                     // replaced list could still trigger repaints, or clear the field when it is
                     // disposed.
                     if (this.imageList != null)
                     {
-                        this.imageList.RecreateHandle -= handler;
-                        this.imageList.Disposed -= handler2;
+                        this.imageList.RecreateHandle -= recreateHandler;
+                        this.imageList.Disposed -= disposedHandler;
                     }
                     this.imageList = value;
                     // Both indexers are given the new list, so index and key lookups for each
@@ -494,8 +494,8 @@ namespace QUASAREL
                     this.icoCheckedIndexer.SyncIndexer(value);
                     if (value != null)
                     {
-                        this.imageList.RecreateHandle += handler;
-                        this.imageList.Disposed += handler2;
+                        this.imageList.RecreateHandle += recreateHandler;
+                        this.imageList.Disposed += disposedHandler;
                     }
                     base.Invalidate();
                 }
@@ -774,7 +774,6 @@ namespace QUASAREL
 
         protected override void Animationing(int interval)
         {
-            bool flag = false;
             // The timer interval is added on every tick. Once the total passes animationAllTime,
             // the animation is stopped and its state is reset, so the next paint draws no ripple.
             this.animationUsedTime += interval;
@@ -784,10 +783,6 @@ namespace QUASAREL
                 // The reset that follows sets it back to zero anyway.
                 this.animationUsedTime = this.animationAllTime;
                 AnimationStop(this);
-                flag = true;
-            }
-            if (flag)
-            {
                 this.animationing = false;
                 this.animationUsedTime = 0.0;
                 this.animationpoint = System.Drawing.Point.Empty;
@@ -964,28 +959,28 @@ namespace QUASAREL
             System.Drawing.Image image = this.Checked ? this.IcoChecked : this.IcoUnChecked;
             // Padding and icon size are scaled by ScaleDpi and rounded up, so they never shrink
             // below their design size. Example: padding 3 at a scale of 1.25 gives ceil(3.75) = 4.
-            System.Windows.Forms.Padding padding = new System.Windows.Forms.Padding((int) Math.Ceiling((double) (((float) base.Padding.Left) * base.ScaleDpi)), (int) Math.Ceiling((double) (((float) base.Padding.Top) * base.ScaleDpi)), (int) Math.Ceiling((double) (((float) base.Padding.Right) * base.ScaleDpi)), (int) Math.Ceiling((double) (((float) base.Padding.Bottom) * base.ScaleDpi)));
+            System.Windows.Forms.Padding padding = new System.Windows.Forms.Padding((int) Math.Ceiling(base.Padding.Left * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Top * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Right * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Bottom * base.ScaleDpi));
             // A zero size means no icon is drawn. The icon is also hidden when IcoVisible is true
             // but the image for the current state is null.
-            System.Drawing.Size size = (this.IcoVisible && (image != null)) ? new System.Drawing.Size((int) Math.Ceiling((double) (((float) this.IcoSize.Width) * base.ScaleDpi)), (int) Math.Ceiling((double) (((float) this.IcoSize.Height) * base.ScaleDpi))) : new System.Drawing.Size(0, 0);
-            System.Drawing.Color empty = System.Drawing.Color.Empty;
+            System.Drawing.Size size = (this.IcoVisible && (image != null)) ? new System.Drawing.Size((int) Math.Ceiling(this.IcoSize.Width * base.ScaleDpi), (int) Math.Ceiling(this.IcoSize.Height * base.ScaleDpi)) : new System.Drawing.Size(0, 0);
+            System.Drawing.Color backColor = System.Drawing.Color.Empty;
             System.Drawing.Color foreColor = System.Drawing.Color.Empty;
             System.Drawing.Color borderColor = System.Drawing.Color.Empty;
             if (this.Checked)
             {
                 // The hover colours apply only while the pointer is over this control. Leaving,
                 // hiding, disabling or removing it from its parent clears that flag.
-                empty = ControlHelper.ConvertToAutoColor(this, (this.mouseenterobject == this) ? this.BackCheckedEnterColor : this.BackCheckedNormalColor);
-                foreColor = ControlHelper.ConvertToForeColorByBackColor(this, empty, (this.mouseenterobject == this) ? this.TextCheckedEnterColor : this.TextCheckedNormalColor);
+                backColor = ControlHelper.ConvertToAutoColor(this, (this.mouseenterobject == this) ? this.BackCheckedEnterColor : this.BackCheckedNormalColor);
+                foreColor = ControlHelper.ConvertToForeColorByBackColor(this, backColor, (this.mouseenterobject == this) ? this.TextCheckedEnterColor : this.TextCheckedNormalColor);
                 borderColor = ControlHelper.ConvertToAutoColor(this, this.BorderCheckedColor);
             }
             else
             {
-                empty = ControlHelper.ConvertToAutoColor(this, (this.mouseenterobject == this) ? this.BackUnCheckedEnterColor : this.BackUnCheckedNormalColor);
-                foreColor = ControlHelper.ConvertToForeColorByBackColor(this, empty, (this.mouseenterobject == this) ? this.TextUncheckedEnterColor : this.TextUnCheckedNormalColor);
+                backColor = ControlHelper.ConvertToAutoColor(this, (this.mouseenterobject == this) ? this.BackUnCheckedEnterColor : this.BackUnCheckedNormalColor);
+                foreColor = ControlHelper.ConvertToForeColorByBackColor(this, backColor, (this.mouseenterobject == this) ? this.TextUncheckedEnterColor : this.TextUnCheckedNormalColor);
                 borderColor = ControlHelper.ConvertToAutoColor(this, this.BorderUnCheckedColor);
             }
-            SolidBrush brush = new SolidBrush(empty);
+            SolidBrush brush = new SolidBrush(backColor);
             // The whole client area is filled first. The ripple, icon, text, border and focus
             // frame are then drawn on top, in that order, so each one covers the previous.
             graphics.FillRectangle(brush, base.ClientRectangle);
@@ -996,11 +991,11 @@ namespace QUASAREL
                 // distance returned for the press point, so the circle overshoots and fully covers
                 // the control before it stops. Example: a distance of 40 at 125 of 250 ms gives
                 // ceil(40 * 0.5 * 1.25) = 25.
-                int num2 = (int) Math.Ceiling((double) ((((ControlHelper.AdjustRectangleMaxRadiusForPoint(base.ClientRectangle, this.animationpoint) * this.animationUsedTime) / this.animationAllTime) * 10.0) / 8.0));
+                int radius = (int) Math.Ceiling(ControlHelper.AdjustRectangleMaxRadiusForPoint(base.ClientRectangle, this.animationpoint) * this.animationUsedTime / this.animationAllTime * 10.0 / 8.0);
                 // The ripple colour is derived from the current background, so it follows the
                 // state and hover colours.
-                brush.Color = ControlHelper.ConvertToAnimationColor(empty);
-                graphics.FillEllipse(brush, new RectangleF((float) (this.animationpoint.X - num2), (float) (this.animationpoint.Y - num2), (float) (num2 * 2), (float) (num2 * 2)));
+                brush.Color = ControlHelper.ConvertToAnimationColor(backColor);
+                graphics.FillEllipse(brush, new RectangleF(this.animationpoint.X - radius, this.animationpoint.Y - radius, radius * 2, radius * 2));
                 // Anti-aliasing is switched on only for the ripple ellipse, so the icon and text
                 // keep the default mode.
                 graphics.SmoothingMode = SmoothingMode.Default;
@@ -1010,44 +1005,44 @@ namespace QUASAREL
             brush.Dispose();
             if (this.IcoVisible && (image != null))
             {
-                Rectangle rectangle = new Rectangle(0, 0, size.Width, size.Height);
+                Rectangle iconRect = new Rectangle(0, 0, size.Width, size.Height);
                 if ((this.IcoAlign == System.Drawing.ContentAlignment.TopLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomLeft))
                 {
-                    rectangle.X = base.ClientRectangle.X + padding.Left;
+                    iconRect.X = base.ClientRectangle.X + padding.Left;
                 }
                 else if ((this.IcoAlign == System.Drawing.ContentAlignment.TopCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomCenter))
                 {
                     // Centring uses the full client width and ignores padding, while the left and
                     // right alignments do respect padding.
-                    rectangle.X = base.ClientRectangle.X + ((base.ClientRectangle.Width - size.Width) / 2);
+                    iconRect.X = base.ClientRectangle.X + ((base.ClientRectangle.Width - size.Width) / 2);
                 }
                 else if ((this.IcoAlign == System.Drawing.ContentAlignment.TopRight) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleRight) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomRight))
                 {
-                    rectangle.X = (base.ClientRectangle.Right - padding.Right) - size.Width;
+                    iconRect.X = (base.ClientRectangle.Right - padding.Right) - size.Width;
                 }
                 if ((this.IcoAlign == System.Drawing.ContentAlignment.TopLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.TopCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.TopRight))
                 {
-                    rectangle.Y = base.ClientRectangle.Y + padding.Top;
+                    iconRect.Y = base.ClientRectangle.Y + padding.Top;
                 }
                 else if ((this.IcoAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleRight))
                 {
-                    rectangle.Y = base.ClientRectangle.Y + ((base.ClientRectangle.Height - size.Height) / 2);
+                    iconRect.Y = base.ClientRectangle.Y + ((base.ClientRectangle.Height - size.Height) / 2);
                 }
                 else if ((this.IcoAlign == System.Drawing.ContentAlignment.BottomLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomRight))
                 {
-                    rectangle.Y = (base.ClientRectangle.Bottom - padding.Bottom) - size.Height;
+                    iconRect.Y = (base.ClientRectangle.Bottom - padding.Bottom) - size.Height;
                 }
                 if (base.Enabled)
                 {
-                    graphics.DrawImage(image, rectangle);
+                    graphics.DrawImage(image, iconRect);
                 }
                 else
                 {
                     // While disabled, a separate disabled copy of the icon is created on every
                     // paint and disposed immediately after drawing.
-                    System.Drawing.Image image2 = ControlHelper.CreateDisabledImage(image);
-                    graphics.DrawImage(image2, rectangle);
-                    image2.Dispose();
+                    System.Drawing.Image grayImage = ControlHelper.CreateDisabledImage(image);
+                    graphics.DrawImage(grayImage, iconRect);
+                    grayImage.Dispose();
                 }
             }
             graphics.SmoothingMode = SmoothingMode.Default;
@@ -1056,42 +1051,42 @@ namespace QUASAREL
                 // GenericTypographic is used both here and for DrawString, so the measured size
                 // matches the drawn text. The width is effectively unbounded, so the text stays on
                 // one line.
-                SizeF ef = graphics.MeasureString(this.Text, this.Font, 0x7fffffff, StringFormat.GenericTypographic);
+                SizeF textSizeF = graphics.MeasureString(this.Text, this.Font, int.MaxValue, StringFormat.GenericTypographic);
                 // The measured height is reduced by 20% before alignment, so the text is placed as
                 // though its box were shorter. Example: a measured height of 20 becomes 16.
-                ef = new SizeF(ef.Width, ef.Height - ((ef.Height * 2f) / 10f));
-                RectangleF ef2 = new RectangleF(0f, 0f, ef.Width, ef.Height);
+                textSizeF = new SizeF(textSizeF.Width, textSizeF.Height - ((textSizeF.Height * 2f) / 10f));
+                RectangleF textRectF = new RectangleF(0f, 0f, textSizeF.Width, textSizeF.Height);
                 if ((this.TextAlign == System.Drawing.ContentAlignment.TopLeft) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.TextAlign == System.Drawing.ContentAlignment.BottomLeft))
                 {
-                    ef2.X = base.ClientRectangle.X + padding.Left;
+                    textRectF.X = base.ClientRectangle.X + padding.Left;
                 }
                 else if ((this.TextAlign == System.Drawing.ContentAlignment.TopCenter) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.TextAlign == System.Drawing.ContentAlignment.BottomCenter))
                 {
-                    ef2.X = base.ClientRectangle.X + ((base.ClientRectangle.Width - ef.Width) / 2f);
+                    textRectF.X = base.ClientRectangle.X + ((base.ClientRectangle.Width - textSizeF.Width) / 2f);
                 }
                 else if ((this.TextAlign == System.Drawing.ContentAlignment.TopRight) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleRight) || (this.TextAlign == System.Drawing.ContentAlignment.BottomRight))
                 {
-                    ef2.X = (base.ClientRectangle.Right - padding.Right) - ef.Width;
+                    textRectF.X = (base.ClientRectangle.Right - padding.Right) - textSizeF.Width;
                 }
                 if ((this.TextAlign == System.Drawing.ContentAlignment.TopLeft) || (this.TextAlign == System.Drawing.ContentAlignment.TopCenter) || (this.TextAlign == System.Drawing.ContentAlignment.TopRight))
                 {
-                    ef2.Y = base.ClientRectangle.Y + padding.Top;
+                    textRectF.Y = base.ClientRectangle.Y + padding.Top;
                 }
                 else if ((this.TextAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleRight))
                 {
-                    ef2.Y = base.ClientRectangle.Y + ((base.ClientRectangle.Height - ef.Height) / 2f);
+                    textRectF.Y = base.ClientRectangle.Y + ((base.ClientRectangle.Height - textSizeF.Height) / 2f);
                 }
                 else if ((this.TextAlign == System.Drawing.ContentAlignment.BottomLeft) || (this.TextAlign == System.Drawing.ContentAlignment.BottomCenter) || (this.TextAlign == System.Drawing.ContentAlignment.BottomRight))
                 {
-                    ef2.Y = (base.ClientRectangle.Bottom - padding.Bottom) - ef.Height;
+                    textRectF.Y = (base.ClientRectangle.Bottom - padding.Bottom) - textSizeF.Height;
                 }
-                SolidBrush brush2 = new SolidBrush(foreColor);
-                graphics.DrawString(this.Text, this.Font, brush2, ef2.X, ef2.Y, StringFormat.GenericTypographic);
-                brush2.Dispose();
+                SolidBrush foreBrush = new SolidBrush(foreColor);
+                graphics.DrawString(this.Text, this.Font, foreBrush, textRectF.X, textRectF.Y, StringFormat.GenericTypographic);
+                foreBrush.Dispose();
             }
             // The parent's back colour is passed for the area outside the border, falling back to
             // the control's own background when there is no parent.
-            ControlHelper.DrawControlBorder(this, graphics, this.RoundEnabled, borderColor, (this.Parent != null) ? this.Parent.BackColor : empty, empty);
+            ControlHelper.DrawControlBorder(this, graphics, this.RoundEnabled, borderColor, (this.Parent != null) ? this.Parent.BackColor : backColor, backColor);
             // The dotted focus frame is drawn only while the control has focus and focus cues are
             // shown. Its rectangle is inset 3 pixels on each side.
             if (this.Focused && base.ShowFocusCues)
@@ -1103,8 +1098,8 @@ namespace QUASAREL
                 // Subtracting 7 rather than 6 keeps the right and bottom edges inside the client
                 // area, because DrawRectangle covers one extra pixel. Example: 90 x 24 gives a 83
                 // x 17 rectangle at (3, 3).
-                Rectangle rectangle2 = new Rectangle(base.ClientRectangle.X + 3, base.ClientRectangle.Y + 3, base.ClientRectangle.Width - 7, base.ClientRectangle.Height - 7);
-                graphics.DrawRectangle(pen, rectangle2);
+                Rectangle focusRect = new Rectangle(base.ClientRectangle.X + 3, base.ClientRectangle.Y + 3, base.ClientRectangle.Width - 7, base.ClientRectangle.Height - 7);
+                graphics.DrawRectangle(pen, focusRect);
                 pen.Dispose();
             }
         }
