@@ -1,425 +1,266 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
 namespace QUASAREL
 {
-    using System;
-    using System.Collections;
-    using System.ComponentModel;
-    using System.Drawing;
-    using QUASAREL.Design;
-
     /// <summary>
-    /// 渐变状态 项。
+    /// 滑杆控件：拖动滑块在 Minimum 与 Maximum 之间取值，已取值部分用渐变颜色绘制
     /// </summary>
+    [Description("滑杆控件")]
+    [DefaultProperty("Value")]
+    [DefaultEvent("ValueChanged")]
+    [ToolboxItem(true)]
     [TypeConverter(typeof(PropertyOrderConverter))]
-    public class TrackBarPlusGradualColor
+    [Designer(typeof(Design.TrackBarPlusDesigner))]
+    [ToolboxBitmap(typeof(TrackBarPlus), "Controls.TrackBarPlus.TrackBarPlus.bmp")]
+    public class TrackBarPlus : DpiControl
     {
+        private static readonly object EventValueChanged = new object();
+
         /// <summary>
-        /// 渐变范围值 0-1
+        /// 值更改事件
         /// </summary>
-        [Description("渐变范围值 0-1")]
-        [PropertyOrder(-200f)]
-        [DefaultValue(0F)]
-        public float Position
+        [Description("值更改事件")]
+        public event EventHandler ValueChanged
         {
-            get
-            {
-                return this.position;
-            }
+            add { Events.AddHandler(EventValueChanged, value); }
+            remove { Events.RemoveHandler(EventValueChanged, value); }
+        }
+
+        protected virtual void OnValueChanged(EventArgs e)
+        {
+            EventHandler handler = Events[EventValueChanged] as EventHandler;
+            if (handler != null) { handler(this, e); }
+        }
+
+        private bool dragging = false;
+
+        public TrackBarPlus()
+        {
+            SetStyle(ControlStyles.UserPaint, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint, true);
+            SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
+            SetStyle(ControlStyles.ResizeRedraw, true);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            gradualColors = new TrackBarPlusGradualColorCollection(this);
+            BackColor = Color.Transparent;
+            ForeColor = Color.FromArgb(110, 153, 153);
+        }
+
+        #region 属性
+        protected override Size DefaultSize { get { return new Size(200, 30); } }
+
+        private int minimum = 0;
+        [Description("最小值"), Category("杂项"), PropertyOrder(-200), DefaultValue(0)]
+        public int Minimum { get { return minimum; } set { if (minimum == value) return; minimum = value; Value = Value; Invalidate(); } }
+
+        private int maximum = 100;
+        [Description("最大值"), Category("杂项"), PropertyOrder(-199), DefaultValue(100)]
+        public int Maximum { get { return maximum; } set { if (maximum == value) return; maximum = value; Value = Value; Invalidate(); } }
+
+        private int value = 0;
+        /// <summary>
+        /// 值 (限制在 Minimum 与 Maximum 之间)
+        /// </summary>
+        [Description("值"), Category("杂项"), PropertyOrder(-198), DefaultValue(0)]
+        public int Value
+        {
+            get { return value; }
             set
             {
-                // Out-of-range input is clamped, not rejected, so the stored position always stays
-                // within 0 to 1. For example, 1.5 is stored as 1 and -0.2 as 0.
-                if (value < 0) value = 0;
-                if (value > 1) value = 1;
-                // The equality test runs after clamping. Setting 2 when the position is already 1
-                // therefore changes nothing.
-                if (this.position == value) return;
-                this.position = value;
+                value = Math.Max(Minimum, Math.Min(value, Maximum));
+                if (this.value == value) return;
+                this.value = value;
+                Invalidate();
+                OnValueChanged(EventArgs.Empty);
             }
         }
 
+        private TrackBarPlusOrientations orientation = TrackBarPlusOrientations.HorizontalTop;
         /// <summary>
-        /// 渐变范围值对应颜色
+        /// 方向：水平或垂直，以及滑块指针朝向的一侧
         /// </summary>
-        [Description("渐变范围值对应颜色")]
-        [PropertyOrder(-198f)]
-        [DefaultValue(typeof(Color), "")]
-        public Color Color
+        [Description("方向（水平或垂直，及滑块指针朝向）"), Category("杂项"), PropertyOrder(-196), DefaultValue(TrackBarPlusOrientations.HorizontalTop)]
+        public TrackBarPlusOrientations Orientation
         {
-            get
-            {
-                return this.color;
-            }
+            get { return orientation; }
             set
             {
-                if (this.color == value) return;
-                this.color = value;
+                if (orientation == value) return;
+                bool turned = IsHorizontal != (value == TrackBarPlusOrientations.HorizontalTop || value == TrackBarPlusOrientations.HorizontalBottom);
+                orientation = value;
+                // Turning the bar swaps its length and thickness.
+                if (turned) Size = new Size(Height, Width);
+                Invalidate();
             }
         }
 
-        private float position = 0F;
-        private Color color = Color.Empty;
-    }
+        private TrackBarPlusStyles style = TrackBarPlusStyles.Excircle;
+        [Description("滑块样式"), Category("杂项"), PropertyOrder(-194), DefaultValue(TrackBarPlusStyles.Excircle)]
+        public TrackBarPlusStyles Style { get { return style; } set { if (style == value) return; style = value; Invalidate(); } }
 
-    /// <summary>
-    /// 渐变状态 集合。
-    /// </summary>
-    [Editor(typeof(CollectionHelpEditor), typeof(System.Drawing.Design.UITypeEditor))]
-    public class TrackBarPlusGradualColorCollection : IList
-    {
-        #region Utility methods.
-
-        /// <summary>
-        /// Every change made through this collection repaints the owner. Editing Position or Color
-        /// on an item already in the list does not go through here, so it triggers no repaint from
-        /// this class.
-        /// </summary>
-        private TrackBarPlus owner;
-
-        /// <summary>
-        /// Only code in the same assembly can create this collection. Every mutating member calls
-        /// owner.Invalidate without a null check, so the owner must be set.
-        /// </summary>
-        internal TrackBarPlusGradualColorCollection(TrackBarPlus owner)
-        {
-            this.owner = owner;
-        }
-
-        #region IEnumerable members.
-
-        /// <summary>
-        /// 获得用于循环访问集合的枚举数。
-        /// </summary>
-        /// <returns>用于循环访问集合的枚举数。</returns>
-        public IEnumerator GetEnumerator()
-        {
-            // The enumerator walks a copied array, so changing the collection inside a foreach
-            // does not throw. Changes made after enumeration starts are not seen.
-            TrackBarPlusGradualColor[] items = new TrackBarPlusGradualColor[this.Count];
-            for (int i = 0; i < items.Length; i++)
-            {
-                items[i] = (TrackBarPlusGradualColor)this.trackBarPlusGradualColorList[i];
-            }
-
-            return items.GetEnumerator();
-        }
-
+        private readonly TrackBarPlusGradualColorCollection gradualColors;
+        [Description("已取值部分的渐变颜色（Position 0-1）"), Category("杂项"), PropertyOrder(-192)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public TrackBarPlusGradualColorCollection GradualColors { get { return gradualColors; } }
         #endregion
 
-        #region ICollection members.
+        #region 布局
+        private bool IsHorizontal { get { return Orientation == TrackBarPlusOrientations.HorizontalTop || Orientation == TrackBarPlusOrientations.HorizontalBottom; } }
+
+        private int Thickness { get { return (int)Math.Ceiling(30 * ScaleDpi); } }
+
+        private int ThumbSize { get { return (int)Math.Ceiling(16 * ScaleDpi); } }
 
         /// <summary>
-        /// 从特定的 System.Array 索引开始，将 System.Collections.ICollection 的元素复制到
-        /// 一个 System.Array 中。
+        /// The bar keeps its own thickness across it; only its length follows the requested size.
         /// </summary>
-        /// <param name="array">作为从 System.Collections.ICollection 复制的元素的目标位置的
-        /// 一维 System.Array。System.Array 必须具有从零开始的索引。</param>
-        /// <param name="index">array 中从零开始的索引，从该特定位置开始进行复制。</param>
-        public void CopyTo(Array array, int index)
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            // There is no bounds or type check here. The target array needs room for Count
-            // elements starting at index, or SetValue throws part way through.
-            for (int i = 0; i < this.Count; i++)
-            {
-                array.SetValue(this.trackBarPlusGradualColorList[i], i + index);
-            }
+            if (IsHorizontal) height = Thickness; else width = Thickness;
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
+
+        protected override void OnScaleDpiChangedInitialize()
+        {
+            Size = Size;
+            Invalidate();
         }
 
         /// <summary>
-        /// 获取包含在 System.Collections.ICollection 中的元素数。
+        /// 滑杆两端 (滑块中心可到达的范围)，水平时为 X，垂直时为 Y (最小值在下)
         /// </summary>
-        /// <returns>包含在 System.Collections.ICollection 中的元素数。</returns>
-        public int Count
+        private float TrackStart { get { return IsHorizontal ? ThumbSize / 2f : Height - ThumbSize / 2f; } }
+        private float TrackEnd { get { return IsHorizontal ? Width - ThumbSize / 2f : ThumbSize / 2f; } }
+
+        /// <summary>
+        /// 值对应的滑块中心
+        /// </summary>
+        private PointF GetThumbCentre()
         {
-            get
-            {
-                return this.trackBarPlusGradualColorList.Count;
-            }
+            float t = Maximum == Minimum ? 0 : (float)(Value - Minimum) / (Maximum - Minimum);
+            float along = TrackStart + (TrackEnd - TrackStart) * t;
+            return IsHorizontal ? new PointF(along, Height / 2f) : new PointF(Width / 2f, along);
         }
 
         /// <summary>
-        /// 获取一个值，该值指示是否同步对 System.Collections.ICollection 的访问（线程安全）。
+        /// 坐标对应的值
         /// </summary>
-        public bool IsSynchronized
+        private int GetValueAt(Point point)
         {
-            get
-            {
-                return false;
-            }
+            float along = IsHorizontal ? point.X : point.Y;
+            float t = (along - TrackStart) / (TrackEnd - TrackStart);
+            return Minimum + (int)Math.Round(t * (Maximum - Minimum));
         }
-
-        /// <summary>
-        /// 获取可用于同步对 System.Collections.ICollection 的访问的对象。
-        /// </summary>
-        public object SyncRoot
-        {
-            get
-            {
-                // IsSynchronized is false, so callers that share this collection across threads
-                // must lock on this object themselves.
-                return this;
-            }
-        }
-
         #endregion
 
-        #region IList members.
-
-        #region 通用函数。
-
-        /// <summary>
-        /// 向 System.Collections.IList 添加一个项。
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns>新添加的元素的位置，如果该项已插入，则为 -1。</returns>
-        public int Add(object value)
+        #region 绘制
+        protected override void OnPaint(PaintEventArgs e)
         {
-            if (value == null)
+            base.OnPaint(e);
+            Graphics g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            PointF thumb = GetThumbCentre();
+            float track = Math.Max(2f, 4 * ScaleDpi);
+            PointF start = IsHorizontal ? new PointF(TrackStart, Height / 2f) : new PointF(Width / 2f, TrackStart);
+            PointF end = IsHorizontal ? new PointF(TrackEnd, Height / 2f) : new PointF(Width / 2f, TrackEnd);
+            using (Pen track_pen = new Pen(Color.FromArgb(60, ForeColor), track))
             {
-                throw (new ArgumentNullException("value"));
+                g.DrawLine(track_pen, start, end);
             }
-            if (!(value is TrackBarPlusGradualColor))
+            if (thumb != start)
             {
-                throw (new ArgumentException("TrackBarPlusGradualColor"));
-            }
-
-            // Null and wrong-type values throw here, unlike IndexOf, which just returns -1 for
-            // them.
-            return this.Add((TrackBarPlusGradualColor)value);
-        }
-
-        /// <summary>
-        /// 向集合中添加一个弹出项。
-        /// </summary>
-        /// <param name="value">要添加到集合中的弹出项。</param>
-        /// <returns>新添加的元素的位置，如果该项已插入，则为 -1。</returns>
-        public int Add(TrackBarPlusGradualColor value)
-        {
-            if (value == null)
-            {
-                throw (new ArgumentNullException("value"));
-            }
-
-            // Duplicates are allowed. The same item can be added twice, and Remove drops only the
-            // first match.
-            this.trackBarPlusGradualColorList.Add(value);
-            this.owner.Invalidate();
-
-            // Items are only appended, so this is always the new last index and never -1.
-            return this.Count - 1;
-        }
-
-        /// <summary>
-        /// 从 System.Collections.IList 移除所有项。
-        /// </summary>
-        public void Clear()
-        {
-            this.trackBarPlusGradualColorList.Clear();
-            this.owner.Invalidate();
-        }
-
-        /// <summary>
-        /// 确定 System.Collections.IList 是否包含特定值。
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        public bool Contains(object value)
-        {
-            // This public overload throws on null, while the explicit IList.Contains below returns
-            // false for null or any other type.
-            if (value == null) throw new ArgumentNullException("value");
-
-            // ArrayList matching uses Equals. The item class defines no override, so two items
-            // with equal Position and Color are still separate entries.
-            return !(this.IndexOf(value) == -1);
-        }
-        bool IList.Contains(object value)
-        {
-            if (value is TrackBarPlusGradualColor)
-            {
-                return this.Contains((TrackBarPlusGradualColor)value);
-            }
-            return false;
-        }
-
-        /// <summary>
-        /// 返回 System.Collections.IList 中特定项的从零开始的索引。 
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        public int IndexOf(object value)
-        {
-            if (value is TrackBarPlusGradualColor)
-            {
-                return this.trackBarPlusGradualColorList.IndexOf(value);
-            }
-            return -1;
-        }
-
-        /// <summary>
-        /// 将一个项插入指定索引处的 System.Collections.IList。
-        /// </summary>
-        /// <param name="index">从零开始的索引，应在该位置插入 value。</param>
-        /// <param name="value">要插入 System.Collections.IList 中的项。</param>
-        public void Insert(int index, object value)
-        {
-            if (value == null)
-            {
-                throw (new ArgumentNullException("value"));
-            }
-            if (!(value is TrackBarPlusGradualColor))
-            {
-                throw (new ArgumentException("TrackBarPlusGradualColor"));
-            }
-
-            // An index above Count appends. A negative index makes the second copy loop read at
-            // that index and throw before the swap, so the collection is left unchanged.
-            if (index > this.Count)
-            {
-                index = this.Count;
-            }
-
-            // The list is rebuilt and then swapped in. For example, inserting at 1 into [A,B,C]
-            // gives [A,new,B,C].
-            ArrayList tempList = new ArrayList();
-
-            for (int i = 0; i < index; i++)
-            {
-                tempList.Add(this.trackBarPlusGradualColorList[i]);
-            }
-            tempList.Add(value);
-            // Count still refers to the old list here, because the new list only replaces it on
-            // the next line.
-            for (int i = index; i < this.Count; i++)
-            {
-                tempList.Add(this.trackBarPlusGradualColorList[i]);
-            }
-            this.trackBarPlusGradualColorList = tempList;
-            this.owner.Invalidate();
-        }
-
-        /// <summary>
-        /// 获取一个值，该值指示 System.Collections.IList 是否具有固定大小。
-        /// </summary>
-        public bool IsFixedSize
-        {
-            get
-            {
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// 获取一个值，该值指示 System.Collections.IList 是否为只读。
-        /// </summary>
-        public bool IsReadOnly
-        {
-            get
-            {
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// 从 System.Collections.IList 中移除特定对象的第一个匹配项。
-        /// </summary>
-        /// <param name="value">要从 System.Collections.IList 中移除的对象。</param>
-        public void Remove(object value)
-        {
-            if (value == null)
-            {
-                throw (new ArgumentNullException("value"));
-            }
-            if (!(value is TrackBarPlusGradualColor))
-            {
-                throw (new ArgumentException("TrackBarPlusGradualColor"));
-            }
-
-            this.Remove((TrackBarPlusGradualColor)value);
-        }
-
-        /// <summary>
-        /// 移除弹出项。
-        /// </summary>
-        /// <param name="value"></param>
-        public void Remove(TrackBarPlusGradualColor value)
-        {
-            if (value == null)
-            {
-                throw (new ArgumentNullException("value"));
-            }
-
-            // Removing an item that is not in the list does nothing to the list, but the owner is
-            // still repainted.
-            this.trackBarPlusGradualColorList.Remove(value);
-            this.owner.Invalidate();
-        }
-        /// <summary>
-        /// 移除指定索引处的项。
-        /// </summary>
-        /// <param name="index">要移除的项的从零开始的索引。</param>
-        public void RemoveAt(int index)
-        {
-            // An out-of-range index throws from ArrayList before the owner is invalidated.
-            this.trackBarPlusGradualColorList.RemoveAt(index);
-            this.owner.Invalidate();
-        }
-
-        /// <summary>
-        /// 获取或设置指定索引处的项。
-        /// </summary>
-        /// <param name="index">从零开始的索引。</param>
-        /// <returns>指定索引处的项。</returns>
-        public TrackBarPlusGradualColor this[int index]
-        {
-            get
-            {
-                return (TrackBarPlusGradualColor)this.trackBarPlusGradualColorList[index];
-            }
-            set
-            {
-                if (value == null)
+                using (Brush fill_brush = CreateFillBrush(start, end))
+                using (Pen fill_pen = new Pen(fill_brush, track))
                 {
-                    throw (new ArgumentNullException("value"));
+                    g.DrawLine(fill_pen, start, thumb);
                 }
-
-                this.trackBarPlusGradualColorList[index] = value;
-                this.owner.Invalidate();
             }
+            DrawThumb(g, thumb);
         }
-
-        object IList.this[int index]
-        {
-            get
-            {
-                return this.trackBarPlusGradualColorList[index];
-            }
-            set
-            {
-                if (value == null)
-                {
-                    throw (new ArgumentNullException("value"));
-                }
-                if (!(value is TrackBarPlusGradualColor))
-                {
-                    throw (new ArgumentException("TrackBarPlusGradualColor"));
-                }
-
-                this.trackBarPlusGradualColorList[index] = (TrackBarPlusGradualColor)value;
-                this.owner.Invalidate();
-            }
-        }
-
-        #endregion
-
-        #endregion
 
         /// <summary>
-        /// Only TrackBarPlusGradualColor instances ever get in, because every add and set path
-        /// checks the type. The getters rely on this and cast without checking.
+        /// 已取值部分的画刷：两个以上渐变颜色为颜色混合，一个为纯色，没有时用 ForeColor
         /// </summary>
-        private ArrayList trackBarPlusGradualColorList = new ArrayList();
+        private Brush CreateFillBrush(PointF start, PointF end)
+        {
+            if (GradualColors.Count < 2)
+            {
+                return new SolidBrush(GradualColors.Count == 1 ? ((TrackBarPlusGradualColor)GradualColors[0]).Color : ForeColor);
+            }
+            TrackBarPlusGradualColor[] colors = new TrackBarPlusGradualColor[GradualColors.Count];
+            GradualColors.CopyTo(colors, 0);
+            Array.Sort(colors, (a, b) => a.Position.CompareTo(b.Position));
+            // A blend must run from 0 to 1, so the first and last colours reach the ends.
+            ColorBlend blend = new ColorBlend(colors.Length);
+            for (int i = 0; i < colors.Length; i++)
+            {
+                blend.Colors[i] = colors[i].Color;
+                blend.Positions[i] = i == 0 ? 0 : i == colors.Length - 1 ? 1 : colors[i].Position;
+            }
+            LinearGradientBrush brush = new LinearGradientBrush(start, end, colors[0].Color, colors[colors.Length - 1].Color);
+            brush.InterpolationColors = blend;
+            return brush;
+        }
 
+        /// <summary>
+        /// 滑块：Excircle 为实心圆，InnerCircle 为圆环内加圆点，Square 为方块；指针朝 Orientation 指定的一侧
+        /// </summary>
+        private void DrawThumb(Graphics g, PointF centre)
+        {
+            float half = ThumbSize / 2f;
+            RectangleF rect = new RectangleF(centre.X - half, centre.Y - half, ThumbSize, ThumbSize);
+            using (SolidBrush fore_sb = new SolidBrush(ForeColor))
+            using (Pen fore_pen = new Pen(ForeColor, Math.Max(1f, 2 * ScaleDpi)))
+            {
+                if (Style == TrackBarPlusStyles.Square)
+                {
+                    g.FillRectangle(fore_sb, rect);
+                }
+                else if (Style == TrackBarPlusStyles.InnerCircle)
+                {
+                    g.FillEllipse(Brushes.White, rect);
+                    g.DrawEllipse(fore_pen, rect);
+                    g.FillEllipse(fore_sb, RectangleF.Inflate(rect, -half / 2, -half / 2));
+                }
+                else
+                {
+                    g.FillEllipse(fore_sb, rect);
+                }
+                float tip = half + 5 * ScaleDpi;
+                PointF[] pointer;
+                if (Orientation == TrackBarPlusOrientations.HorizontalTop) pointer = new[] { new PointF(centre.X - half / 2, centre.Y - half + 1), new PointF(centre.X + half / 2, centre.Y - half + 1), new PointF(centre.X, centre.Y - tip) };
+                else if (Orientation == TrackBarPlusOrientations.HorizontalBottom) pointer = new[] { new PointF(centre.X - half / 2, centre.Y + half - 1), new PointF(centre.X + half / 2, centre.Y + half - 1), new PointF(centre.X, centre.Y + tip) };
+                else if (Orientation == TrackBarPlusOrientations.VerticalLeft) pointer = new[] { new PointF(centre.X - half + 1, centre.Y - half / 2), new PointF(centre.X - half + 1, centre.Y + half / 2), new PointF(centre.X - tip, centre.Y) };
+                else pointer = new[] { new PointF(centre.X + half - 1, centre.Y - half / 2), new PointF(centre.X + half - 1, centre.Y + half / 2), new PointF(centre.X + tip, centre.Y) };
+                g.FillPolygon(fore_sb, pointer);
+            }
+        }
+        #endregion
+
+        #region 鼠标
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (e.Button != MouseButtons.Left) return;
+            dragging = true;
+            Value = GetValueAt(e.Location);
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (dragging) Value = GetValueAt(e.Location);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            dragging = false;
+        }
         #endregion
     }
-
 }
