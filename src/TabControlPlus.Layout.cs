@@ -26,8 +26,8 @@ namespace QUASAREL
             // Text box height is the font's line height plus the extra top gap reported for this
             // font, so glyphs are not clipped at the top. For example, a 15 px font with a 2 px
             // gap gives 17 px.
-            int topPadding2 = ControlHelper.GetFontTopHiatus(TabItemFont);
-            int textHeight2 = TabItemFont.Height + topPadding2;
+            int topPadding = ControlHelper.GetFontTopHiatus(TabItemFont);
+            int textHeight = TabItemFont.Height + topPadding;
 
             bool itemAutoWidth = false;
             int itemAutoWidthMin = 0;
@@ -60,15 +60,15 @@ namespace QUASAREL
                 itemAutoWidth = GetProperty_ItemAutoWidth(tabpage);
                 // The per-tab getters can resolve a value from the tab or from the control. Every
                 // value is scaled and rounded up in the same way as the sizes above.
-                itemAutoWidthMin = (int)Math.Ceiling((float)(GetProperty_ItemAutoWidthMin(tabpage) * ScaleDpi));
-                itemLeftPadding = (int)Math.Ceiling((float)(GetProperty_ItemLeftPadding(tabpage) * ScaleDpi));
-                itemRightPadding = (int)Math.Ceiling((float)(GetProperty_ItemRightPadding(tabpage) * ScaleDpi));
+                itemAutoWidthMin = (int)Math.Ceiling(GetProperty_ItemAutoWidthMin(tabpage) * ScaleDpi);
+                itemLeftPadding = (int)Math.Ceiling(GetProperty_ItemLeftPadding(tabpage) * ScaleDpi);
+                itemRightPadding = (int)Math.Ceiling(GetProperty_ItemRightPadding(tabpage) * ScaleDpi);
                 itemIcoVisible = GetProperty_ItemIcoVisible(tabpage);
-                tabItemIcoLeftMargin = (int)Math.Ceiling((float)(TabItemIcoLRMargin.Left * ScaleDpi));
-                tabItemIcoRightMargin = (int)Math.Ceiling((float)(TabItemIcoLRMargin.Right * ScaleDpi));
+                tabItemIcoLeftMargin = (int)Math.Ceiling(TabItemIcoLRMargin.Left * ScaleDpi);
+                tabItemIcoRightMargin = (int)Math.Ceiling(TabItemIcoLRMargin.Right * ScaleDpi);
                 itemColseVisible = GetProperty_ItemColseVisible(tabpage);
-                tabItemCloseButtonLeftMargin = (int)Math.Ceiling((float)(TabItemCloseButtonLRMargin.Left * ScaleDpi));
-                tabItemCloseButtonRightMargin = (int)Math.Ceiling((float)(TabItemCloseButtonLRMargin.Right * ScaleDpi));
+                tabItemCloseButtonLeftMargin = (int)Math.Ceiling(TabItemCloseButtonLRMargin.Left * ScaleDpi);
+                tabItemCloseButtonRightMargin = (int)Math.Ceiling(TabItemCloseButtonLRMargin.Right * ScaleDpi);
                 // Resets the running total for each tab. Without this, custom button widths from
                 // earlier tabs would add up.
                 itemCustomButtonWidth = 0;
@@ -80,8 +80,8 @@ namespace QUASAREL
                     if (custombutton.Visible)
                     {
                         Size custombuttonsize = Size.Ceiling(new SizeF(custombutton.Size.Width * ScaleDpi, custombutton.Size.Height * ScaleDpi));
-                        int custombuttonLRMarginleft = (int)Math.Ceiling((float)(custombutton.LRMargin.Left * ScaleDpi));
-                        int custombuttonLRMarginright = (int)Math.Ceiling((float)(custombutton.LRMargin.Right * ScaleDpi));
+                        int custombuttonLRMarginleft = (int)Math.Ceiling(custombutton.LRMargin.Left * ScaleDpi);
+                        int custombuttonLRMarginright = (int)Math.Ceiling(custombutton.LRMargin.Right * ScaleDpi);
 
                         itemCustomButtonWidth += custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright;
                     }
@@ -115,17 +115,17 @@ namespace QUASAREL
                     {
                         // The text is measured on one line with the tab font, so an auto-width tab
                         // grows with its text.
-                        int text_width2 = Size.Ceiling(g.MeasureString(tabpage.Text, this.TabItemFont, int.MaxValue)).Width;
+                        int text_width = Size.Ceiling(g.MeasureString(tabpage.Text, this.TabItemFont, int.MaxValue)).Width;
                         // The auto width is the sum of all parts, but never less than the scaled
                         // minimum. Example: padding 6+6, icon 20, text 50, no custom buttons,
                         // close button 20 gives 102, and a minimum of 80 leaves 102. With a
                         // minimum of 120, the width becomes 120.
-                        itemWidth = Math.Max(itemAutoWidthMin, itemLeftPadding + ico_plus_space_width + text_width2 + itemCustomButtonWidth + colsebutton_plus_space_width + itemRightPadding);
+                        itemWidth = Math.Max(itemAutoWidthMin, itemLeftPadding + ico_plus_space_width + text_width + itemCustomButtonWidth + colsebutton_plus_space_width + itemRightPadding);
 
                         // The text box gets whatever is left after the other parts. When the
                         // minimum won, this is wider than the measured text. In the example above,
                         // 120-6-20-20-6 = 68.
-                        tabpage.Text_C_Size = new SizeF(itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding, textHeight2);
+                        tabpage.Text_C_Size = new SizeF(itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding, textHeight);
                         // The item box excludes only the padding. With width 102 and padding 6+6
                         // it is 90, and its height is always the scaled TabItemSize height.
                         tabpage.Rect_C_Size = new Size(itemWidth - itemLeftPadding - itemRightPadding, tabItemSize.Height);
@@ -134,12 +134,12 @@ namespace QUASAREL
                     {
                         // A fixed width of -1 means the tab uses the control-wide TabItemSize
                         // width. Any other value is a per-tab width in 96-DPI units and is scaled.
-                        itemWidth = tabpage.TabItemFixedWidth == -1 ? (int)tabItemSize.Width : (int)Math.Ceiling(tabpage.TabItemFixedWidth * ScaleDpi);
+                        itemWidth = tabpage.TabItemFixedWidth == -1 ? tabItemSize.Width : (int)Math.Ceiling(tabpage.TabItemFixedWidth * ScaleDpi);
 
                         // The text width is clamped at 0, so a fixed width too narrow for the icon
                         // and buttons gives an empty text box instead of a negative size.
-                        int text_width2 = Math.Max(0, itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding);
-                        tabpage.Text_C_Size = new SizeF(text_width2, textHeight2);
+                        int text_width = Math.Max(0, itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding);
+                        tabpage.Text_C_Size = new SizeF(text_width, textHeight);
                         tabpage.Rect_C_Size = new Size(itemWidth - itemLeftPadding - itemRightPadding, tabItemSize.Height);
                     }
                 }
@@ -154,30 +154,30 @@ namespace QUASAREL
                         if (itemAutoWidth)
                         {
                             #region 计算TAB标签项文字宽度
-                            int text_width2 = 0;
+                            int text_width = 0;
                             if (tabpage.TabItemTextVerticalLayout)//垂直排版
                             {
                                 // Vertical text stacks one character per line, so its length along
                                 // the bar is the character count times the line height. For
                                 // example, 4 characters at 17 px give 68.
-                                text_width2 = tabpage.Text.Length * textHeight2;
+                                text_width = tabpage.Text.Length * textHeight;
                             }
                             else
                             {
-                                text_width2 = Size.Ceiling(g.MeasureString(tabpage.Text, this.TabItemFont, int.MaxValue)).Width;
+                                text_width = Size.Ceiling(g.MeasureString(tabpage.Text, this.TabItemFont, int.MaxValue)).Width;
                             }
                             #endregion
-                            itemWidth = Math.Max(itemAutoWidthMin, itemLeftPadding + ico_plus_space_width + text_width2 + itemCustomButtonWidth + colsebutton_plus_space_width + itemRightPadding);
+                            itemWidth = Math.Max(itemAutoWidthMin, itemLeftPadding + ico_plus_space_width + text_width + itemCustomButtonWidth + colsebutton_plus_space_width + itemRightPadding);
 
-                            tabpage.Text_C_Size = new SizeF(itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding, textHeight2);
+                            tabpage.Text_C_Size = new SizeF(itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding, textHeight);
                             tabpage.Rect_C_Size = new Size(itemWidth - itemLeftPadding - itemRightPadding, tabItemSize.Height);
                         }
                         else
                         {
-                            itemWidth = tabpage.TabItemFixedWidth == -1 ? (int)tabItemSize.Width : (int)Math.Ceiling(tabpage.TabItemFixedWidth * ScaleDpi);
+                            itemWidth = tabpage.TabItemFixedWidth == -1 ? tabItemSize.Width : (int)Math.Ceiling(tabpage.TabItemFixedWidth * ScaleDpi);
 
-                            int text_width2 = Math.Max(0, itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding);
-                            tabpage.Text_C_Size = new SizeF(text_width2, textHeight2);
+                            int text_width = Math.Max(0, itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding);
+                            tabpage.Text_C_Size = new SizeF(text_width, textHeight);
                             tabpage.Rect_C_Size = new Size(itemWidth - itemLeftPadding - itemRightPadding, tabItemSize.Height);
                         }
                     }
@@ -187,8 +187,8 @@ namespace QUASAREL
                         // width. Per-tab auto width and fixed width are not used in this case.
                         itemWidth = tabItemSize.Width;
 
-                        int text_width2 = Math.Max(0, itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding);
-                        tabpage.Text_C_Size = new SizeF(text_width2, textHeight2);
+                        int text_width = Math.Max(0, itemWidth - itemLeftPadding - ico_plus_space_width - itemCustomButtonWidth - colsebutton_plus_space_width - itemRightPadding);
+                        tabpage.Text_C_Size = new SizeF(text_width, textHeight);
                         tabpage.Rect_C_Size = new Size(itemWidth - itemLeftPadding - itemRightPadding, tabItemSize.Height);
                     }
                 }
@@ -212,10 +212,10 @@ namespace QUASAREL
             // rectangles set by the steps before it. This reads Rect_C_Size, which
             // UpdateEveryOneTabItemSize fills in.
             Size tabItemSize = Size.Ceiling(new SizeF(TabItemSize.Width * ScaleDpi, TabItemSize.Height * ScaleDpi));
-            int _ti = (int)Math.Ceiling(TabBarPadding.Top * ScaleDpi);
-            int _bi = (int)Math.Ceiling(TabBarPadding.Bottom * ScaleDpi);
-            int _li = (int)Math.Ceiling(TabBarPadding.Left * ScaleDpi);
-            int _ri = (int)Math.Ceiling(TabBarPadding.Right * ScaleDpi);
+            int padding_top = (int)Math.Ceiling(TabBarPadding.Top * ScaleDpi);
+            int padding_bottom = (int)Math.Ceiling(TabBarPadding.Bottom * ScaleDpi);
+            int padding_left = (int)Math.Ceiling(TabBarPadding.Left * ScaleDpi);
+            int padding_right = (int)Math.Ceiling(TabBarPadding.Right * ScaleDpi);
 
             //根据TabBarAlignment、TabBarPadding、TabItemSize
             if (this.TabBarAlignment == TabControlPlusTabBarAlignments.Top)
@@ -223,13 +223,13 @@ namespace QUASAREL
                 // tabbar_p_rect is the whole bar band including its padding. tabbar_c_rect is the
                 // inner band where items and buttons are placed. For example, at Top with padding
                 // 2/3 and a 45 px item height, the band is 50 px tall.
-                this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y, this.ClientRectangle.Width, _ti + tabItemSize.Height + _bi);
-                this.tabbar_c_rect = new Rectangle(_li, _ti, this.ClientRectangle.Width - _li - _ri, tabItemSize.Height);
+                this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y, this.ClientRectangle.Width, padding_top + tabItemSize.Height + padding_bottom);
+                this.tabbar_c_rect = new Rectangle(padding_left, padding_top, this.ClientRectangle.Width - padding_left - padding_right, tabItemSize.Height);
             }
             else if (this.TabBarAlignment == TabControlPlusTabBarAlignments.Bottom)
             {
-                this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Bottom - _bi - tabItemSize.Height - _ti, this.ClientRectangle.Width, _ti + tabItemSize.Height + _bi);
-                this.tabbar_c_rect = new Rectangle(_li, this.ClientRectangle.Bottom - _ti - tabItemSize.Height, this.ClientRectangle.Width - _li - _ri, tabItemSize.Height);
+                this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Bottom - padding_bottom - tabItemSize.Height - padding_top, this.ClientRectangle.Width, padding_top + tabItemSize.Height + padding_bottom);
+                this.tabbar_c_rect = new Rectangle(padding_left, this.ClientRectangle.Bottom - padding_top - tabItemSize.Height, this.ClientRectangle.Width - padding_left - padding_right, tabItemSize.Height);
             }
             else if (this.TabBarAlignment == TabControlPlusTabBarAlignments.Left)
             {
@@ -239,13 +239,13 @@ namespace QUASAREL
                     // thickness, and Left and Right padding trim its length. With vertical item
                     // layout the thickness comes from the item height. Without it, the thickness
                     // comes from the item width (lines 189-190).
-                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y, _ti + tabItemSize.Height + _bi, this.ClientRectangle.Height);
-                    this.tabbar_c_rect = new Rectangle(_ti, _li, tabItemSize.Height, this.ClientRectangle.Height - _li - _ri);
+                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y, padding_top + tabItemSize.Height + padding_bottom, this.ClientRectangle.Height);
+                    this.tabbar_c_rect = new Rectangle(padding_top, padding_left, tabItemSize.Height, this.ClientRectangle.Height - padding_left - padding_right);
                 }
                 else
                 {
-                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y, _ti + tabItemSize.Width + _bi, this.ClientRectangle.Height);
-                    this.tabbar_c_rect = new Rectangle(_ti, _li, tabItemSize.Width, this.ClientRectangle.Height - _li - _ri);
+                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y, padding_top + tabItemSize.Width + padding_bottom, this.ClientRectangle.Height);
+                    this.tabbar_c_rect = new Rectangle(padding_top, padding_left, tabItemSize.Width, this.ClientRectangle.Height - padding_left - padding_right);
                 }
             }
             else if (this.TabBarAlignment == TabControlPlusTabBarAlignments.Right)
@@ -254,13 +254,13 @@ namespace QUASAREL
                 {
                     // The band is placed against the right edge of the client area. Its width is
                     // the same thickness sum as the Left case.
-                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.Right - _ti - tabItemSize.Height - _bi, this.ClientRectangle.Y, _ti + tabItemSize.Height + _bi, this.ClientRectangle.Height);
-                    this.tabbar_c_rect = new Rectangle(this.ClientRectangle.Right - _ti - tabItemSize.Height, _li, tabItemSize.Height, this.ClientRectangle.Height - _li - _ri);
+                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.Right - padding_top - tabItemSize.Height - padding_bottom, this.ClientRectangle.Y, padding_top + tabItemSize.Height + padding_bottom, this.ClientRectangle.Height);
+                    this.tabbar_c_rect = new Rectangle(this.ClientRectangle.Right - padding_top - tabItemSize.Height, padding_left, tabItemSize.Height, this.ClientRectangle.Height - padding_left - padding_right);
                 }
                 else
                 {
-                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.Right - _ti - tabItemSize.Width - _bi, this.ClientRectangle.Y, _ti + tabItemSize.Width + _bi, this.ClientRectangle.Height);
-                    this.tabbar_c_rect = new Rectangle(this.ClientRectangle.Right - _ti - tabItemSize.Width, _li, tabItemSize.Width, this.ClientRectangle.Height - _li - _ri);
+                    this.tabbar_p_rect = new Rectangle(this.ClientRectangle.Right - padding_top - tabItemSize.Width - padding_bottom, this.ClientRectangle.Y, padding_top + tabItemSize.Width + padding_bottom, this.ClientRectangle.Height);
+                    this.tabbar_c_rect = new Rectangle(this.ClientRectangle.Right - padding_top - tabItemSize.Width, padding_left, tabItemSize.Width, this.ClientRectangle.Height - padding_left - padding_right);
                 }
             }
 
@@ -271,7 +271,7 @@ namespace QUASAREL
                 // First pass: totals the width of the visible global buttons so the strip can be
                 // right-aligned inside tabbar_c_rect. If none are visible the width is 0 and the
                 // strip is empty at the right edge.
-                int iccwidth = 0;
+                int globalbuttons_width = 0;
                 #region 计算总大小
                 for (int i = GlobalCustomButttons.Count - 1; i > -1; i--)
                 {
@@ -282,16 +282,16 @@ namespace QUASAREL
                         int custombuttonLRMarginleft = (int)Math.Ceiling(custombutton.LRMargin.Left * ScaleDpi);
                         int custombuttonLRMarginright = (int)Math.Ceiling(custombutton.LRMargin.Right * ScaleDpi);
 
-                        iccwidth += custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright;
+                        globalbuttons_width += custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright;
                     }
                 }
                 #endregion
 
                 // The strip is pinned to the right end of the inner band, and everything placed
                 // later is positioned relative to it.
-                this.tabbar_globalcustombuttton_c_rect = new Rectangle(this.tabbar_c_rect.Right - iccwidth, this.tabbar_c_rect.Y, iccwidth, this.tabbar_c_rect.Height);
+                this.tabbar_globalcustombuttton_c_rect = new Rectangle(this.tabbar_c_rect.Right - globalbuttons_width, this.tabbar_c_rect.Y, globalbuttons_width, this.tabbar_c_rect.Height);
 
-                float iccleft_temp = this.tabbar_globalcustombuttton_c_rect.X;
+                float globalbutton_left = this.tabbar_globalcustombuttton_c_rect.X;
                 // Walks the collection backwards while moving right from the strip's left edge.
                 // The last button in the collection is therefore leftmost and the first is
                 // rightmost. M_Rect includes the margins, C_Rect is the button itself, and both
@@ -305,10 +305,10 @@ namespace QUASAREL
                         int custombuttonLRMarginleft = (int)Math.Ceiling(custombutton.LRMargin.Left * ScaleDpi);
                         int custombuttonLRMarginright = (int)Math.Ceiling(custombutton.LRMargin.Right * ScaleDpi);
 
-                        custombutton.M_Rect = new RectangleF(iccleft_temp, this.tabbar_globalcustombuttton_c_rect.Y + (this.tabbar_globalcustombuttton_c_rect.Height - custombuttonsize.Height) / 2.0f, custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright, custombuttonsize.Height);
+                        custombutton.M_Rect = new RectangleF(globalbutton_left, this.tabbar_globalcustombuttton_c_rect.Y + (this.tabbar_globalcustombuttton_c_rect.Height - custombuttonsize.Height) / 2.0f, custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright, custombuttonsize.Height);
                         custombutton.C_Rect = new RectangleF(custombutton.M_Rect.X + custombuttonLRMarginleft, custombutton.M_Rect.Y, custombuttonsize.Width, custombuttonsize.Height);
 
-                        iccleft_temp = custombutton.M_Rect.Right;
+                        globalbutton_left = custombutton.M_Rect.Right;
                     }
                     else
                     {
@@ -326,7 +326,7 @@ namespace QUASAREL
                     // With vertical items on a side bar the strip runs down the band. A button's
                     // Size.Width and its margins lie along the band and its Size.Height lies
                     // across it, so the rectangles below have width and height swapped.
-                    int icch = 0;
+                    int globalbuttons_height = 0;
                     #region 计算总大小
                     for (int i = GlobalCustomButttons.Count - 1; i > -1; i--)
                     {
@@ -337,15 +337,15 @@ namespace QUASAREL
                             int custombuttonLRMarginleft = (int)Math.Ceiling(custombutton.LRMargin.Left * ScaleDpi);
                             int custombuttonLRMarginright = (int)Math.Ceiling(custombutton.LRMargin.Right * ScaleDpi);
 
-                            icch += custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright;
+                            globalbuttons_height += custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright;
                         }
                     }
                     #endregion
 
                     // The strip is pinned to the bottom of the band and is one item height thick.
-                    this.tabbar_globalcustombuttton_c_rect = new Rectangle(this.tabbar_c_rect.X, this.tabbar_c_rect.Bottom - icch, tabItemSize.Height, icch);
+                    this.tabbar_globalcustombuttton_c_rect = new Rectangle(this.tabbar_c_rect.X, this.tabbar_c_rect.Bottom - globalbuttons_height, tabItemSize.Height, globalbuttons_height);
 
-                    float icctop_temp = this.tabbar_globalcustombuttton_c_rect.Y;
+                    float globalbutton_top = this.tabbar_globalcustombuttton_c_rect.Y;
                     for (int i = GlobalCustomButttons.Count - 1; i > -1; i--)
                     {
                         TabControlPlusGlobalCustomButtton custombutton = GlobalCustomButttons[i];
@@ -357,10 +357,10 @@ namespace QUASAREL
 
                             // Centred across the band using the button's height. M_Rect.Bottom
                             // then becomes the top of the next button.
-                            custombutton.M_Rect = new RectangleF(this.tabbar_globalcustombuttton_c_rect.X + (this.tabbar_globalcustombuttton_c_rect.Width - custombuttonsize.Height) / 2.0f, icctop_temp, custombuttonsize.Height, custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright);
+                            custombutton.M_Rect = new RectangleF(this.tabbar_globalcustombuttton_c_rect.X + (this.tabbar_globalcustombuttton_c_rect.Width - custombuttonsize.Height) / 2.0f, globalbutton_top, custombuttonsize.Height, custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright);
                             custombutton.C_Rect = new RectangleF(custombutton.M_Rect.X, custombutton.M_Rect.Y + custombuttonLRMarginleft, custombuttonsize.Height, custombuttonsize.Width);
 
-                            icctop_temp = custombutton.M_Rect.Bottom;
+                            globalbutton_top = custombutton.M_Rect.Bottom;
                         }
                         else
                         {
@@ -373,7 +373,7 @@ namespace QUASAREL
                 {
                     // A side bar without vertical item layout lays the buttons out horizontally in
                     // one item-height row at the bottom of the band, right-aligned like a top bar.
-                    int iccwidth = 0;
+                    int globalbuttons_width = 0;
                     #region 计算总大小
                     for (int i = GlobalCustomButttons.Count - 1; i > -1; i--)
                     {
@@ -384,14 +384,14 @@ namespace QUASAREL
                             int custombuttonLRMarginleft = (int)Math.Ceiling(custombutton.LRMargin.Left * ScaleDpi);
                             int custombuttonLRMarginright = (int)Math.Ceiling(custombutton.LRMargin.Right * ScaleDpi);
 
-                            iccwidth += custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright;
+                            globalbuttons_width += custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright;
                         }
                     }
                     #endregion
 
-                    this.tabbar_globalcustombuttton_c_rect = new Rectangle(this.tabbar_c_rect.Right - iccwidth, this.tabbar_c_rect.Bottom - tabItemSize.Height, iccwidth, tabItemSize.Height);
+                    this.tabbar_globalcustombuttton_c_rect = new Rectangle(this.tabbar_c_rect.Right - globalbuttons_width, this.tabbar_c_rect.Bottom - tabItemSize.Height, globalbuttons_width, tabItemSize.Height);
 
-                    float iccleft_temp = this.tabbar_globalcustombuttton_c_rect.X;
+                    float globalbutton_left = this.tabbar_globalcustombuttton_c_rect.X;
                     for (int i = GlobalCustomButttons.Count - 1; i > -1; i--)
                     {
                         TabControlPlusGlobalCustomButtton custombutton = GlobalCustomButttons[i];
@@ -401,10 +401,10 @@ namespace QUASAREL
                             int custombuttonLRMarginleft = (int)Math.Ceiling(custombutton.LRMargin.Left * ScaleDpi);
                             int custombuttonLRMarginright = (int)Math.Ceiling(custombutton.LRMargin.Right * ScaleDpi);
 
-                            custombutton.M_Rect = new RectangleF(iccleft_temp, this.tabbar_globalcustombuttton_c_rect.Y + (this.tabbar_globalcustombuttton_c_rect.Height - custombuttonsize.Height) / 2.0f, custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright, custombuttonsize.Height);
+                            custombutton.M_Rect = new RectangleF(globalbutton_left, this.tabbar_globalcustombuttton_c_rect.Y + (this.tabbar_globalcustombuttton_c_rect.Height - custombuttonsize.Height) / 2.0f, custombuttonLRMarginleft + custombuttonsize.Width + custombuttonLRMarginright, custombuttonsize.Height);
                             custombutton.C_Rect = new RectangleF(custombutton.M_Rect.X + custombuttonLRMarginleft, custombutton.M_Rect.Y, custombuttonsize.Width, custombuttonsize.Height);
 
-                            iccleft_temp = custombutton.M_Rect.Right;
+                            globalbutton_left = custombutton.M_Rect.Right;
                         }
                         else
                         {
@@ -434,8 +434,7 @@ namespace QUASAREL
                     int nnblmarginleft = (int)Math.Ceiling(NavigationNextButton.LRMargin.Left * ScaleDpi);
                     int nnblmarginright = (int)Math.Ceiling(NavigationNextButton.LRMargin.Right * ScaleDpi);
 
-                    int nscwidth = 0;
-                    nscwidth = npblmarginleft + npbsize.Width + npblmarginright;
+                    int nscwidth = npblmarginleft + npbsize.Width + npblmarginright;
                     nscwidth += nnblmarginleft + nnbsize.Width + nnblmarginright;
 
                     // The strip ends where the global button strip begins, so the two strips never
@@ -479,8 +478,7 @@ namespace QUASAREL
                         int nnblmarginleft = (int)Math.Ceiling(NavigationNextButton.LRMargin.Left * ScaleDpi);
                         int nnblmarginright = (int)Math.Ceiling(NavigationNextButton.LRMargin.Right * ScaleDpi);
 
-                        int nscheight = 0;
-                        nscheight = npblmarginleft + npbsize.Width + npblmarginright;
+                        int nscheight = npblmarginleft + npbsize.Width + npblmarginright;
                         nscheight += nnblmarginleft + nnbsize.Width + nnblmarginright;
 
                         // In vertical item layout the strip sits directly above the global buttons
@@ -520,8 +518,7 @@ namespace QUASAREL
                         int nnblmarginleft = (int)Math.Ceiling(NavigationNextButton.LRMargin.Left * ScaleDpi);
                         int nnblmarginright = (int)Math.Ceiling(NavigationNextButton.LRMargin.Right * ScaleDpi);
 
-                        int nscwidth = 0;
-                        nscwidth = npblmarginleft + npbsize.Width + npblmarginright;
+                        int nscwidth = npblmarginleft + npbsize.Width + npblmarginright;
                         nscwidth += nnblmarginleft + nnbsize.Width + nnblmarginright;
                         int ns_c_height = tabItemSize.Height;
 
