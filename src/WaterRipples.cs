@@ -584,23 +584,23 @@ namespace QUASAREL {
             // fill level and text position are also measured from it.
             var rect = new Rectangle(ClientRectangle.X + 1, ClientRectangle.Y + 1, ClientRectangle.Width - 2, ClientRectangle.Height - 2);
             if (WaveBackColor != Color.Empty) {
-                var sb = new SolidBrush(WaveBackColor);
+                var backBrush = new SolidBrush(WaveBackColor);
                 if (Style == WaterRipplesStyles.Quadrangle) {
                     // The square fill is inset by the full border width. The ellipse below is
                     // inset by half of it, because the circle border pen is centred on that same
                     // ellipse.
-                    g.FillRectangle(sb, new Rectangle(ClientRectangle.X + borderThickness, ClientRectangle.Y + borderThickness, ClientRectangle.Width - borderThickness * 2, ClientRectangle.Height - borderThickness * 2));
+                    g.FillRectangle(backBrush, new Rectangle(ClientRectangle.X + borderThickness, ClientRectangle.Y + borderThickness, ClientRectangle.Width - borderThickness * 2, ClientRectangle.Height - borderThickness * 2));
                 }
                 else {
-                    g.FillEllipse(sb, new Rectangle(rect.X + borderThickness / 2, rect.Y + borderThickness / 2, rect.Width - borderThickness, rect.Height - borderThickness));
+                    g.FillEllipse(backBrush, new Rectangle(rect.X + borderThickness / 2, rect.Y + borderThickness / 2, rect.Width - borderThickness, rect.Height - borderThickness));
                 }
-                sb.Dispose();
+                backBrush.Dispose();
             }
             // At Value 0 no water is drawn, only the background, border and text.
             if (waveFrontPointList.Count > 0 && Value > 0) {
                 var wavesize = (int)(WaveSize.Height * ScaleDpi);
-                var waveFrontPointLists = new Point[waveFrontPointList.Count + 2];
-                var waveBehindPointLists = new Point[waveFrontPointList.Count + 2];
+                var waveBehindPoints = new Point[waveFrontPointList.Count + 2];
+                var waveFrontPoints = new Point[waveFrontPointList.Count + 2];
                 // This is the fill height in pixels above rect.Bottom. For example, Value 50 on a
                 // rect 78 high gives 39.
                 var value = (int)(Value / 100 * rect.Height);
@@ -608,49 +608,49 @@ namespace QUASAREL {
                     // The two layers take their points from opposite lists and are shifted in
                     // opposite directions by wave_distance, so they appear to flow against each
                     // other.
-                    waveFrontPointLists[i] = new Point((waveBehindPointList[i].X - wave_distance), rect.Bottom - waveBehindPointList[i].Y - value);
+                    waveBehindPoints[i] = new Point((waveBehindPointList[i].X - wave_distance), rect.Bottom - waveBehindPointList[i].Y - value);
                     // The second layer sits lower by a third of the scaled wave height. For
                     // example, a height of 10 at scale 1 lowers it by 3 px.
-                    waveBehindPointLists[i] = new Point((waveFrontPointList[i].X + wave_distance), rect.Bottom - waveFrontPointList[i].Y - value + (int)(wavesize / 3f));
+                    waveFrontPoints[i] = new Point((waveFrontPointList[i].X + wave_distance), rect.Bottom - waveFrontPointList[i].Y - value + (int)(wavesize / 3f));
                 }
                 // Two extra points drop straight down to rect.Bottom under the last and first wave
                 // points. This closes each curve into a filled body of water.
-                waveFrontPointLists[waveFrontPointList.Count] = new Point(waveFrontPointLists[waveFrontPointList.Count - 1].X, rect.Bottom);
-                waveFrontPointLists[waveFrontPointList.Count + 1] = new Point(waveFrontPointLists[0].X, rect.Bottom);
-                waveBehindPointLists[waveFrontPointList.Count] = new Point(waveBehindPointLists[waveFrontPointList.Count - 1].X, rect.Bottom);
-                waveBehindPointLists[waveFrontPointList.Count + 1] = new Point(waveBehindPointLists[0].X, rect.Bottom);
-                var wBBrush = new SolidBrush(WaveBehindColor);
-                var wFBrush = new SolidBrush(WaveFrontColor);
-                using (var rgp = new GraphicsPath()) {
+                waveBehindPoints[waveFrontPointList.Count] = new Point(waveBehindPoints[waveFrontPointList.Count - 1].X, rect.Bottom);
+                waveBehindPoints[waveFrontPointList.Count + 1] = new Point(waveBehindPoints[0].X, rect.Bottom);
+                waveFrontPoints[waveFrontPointList.Count] = new Point(waveFrontPoints[waveFrontPointList.Count - 1].X, rect.Bottom);
+                waveFrontPoints[waveFrontPointList.Count + 1] = new Point(waveFrontPoints[0].X, rect.Bottom);
+                var waveBehindBrush = new SolidBrush(WaveBehindColor);
+                var waveFrontBrush = new SolidBrush(WaveFrontColor);
+                using (var clipPath = new GraphicsPath()) {
                     if (Style == WaterRipplesStyles.Quadrangle) {
-                        rgp.AddRectangle(new Rectangle(ClientRectangle.X + borderThickness, ClientRectangle.Y + borderThickness, ClientRectangle.Width - borderThickness * 2, ClientRectangle.Height - borderThickness * 2));
+                        clipPath.AddRectangle(new Rectangle(ClientRectangle.X + borderThickness, ClientRectangle.Y + borderThickness, ClientRectangle.Width - borderThickness * 2, ClientRectangle.Height - borderThickness * 2));
                     }
                     else {
-                        rgp.AddEllipse(new Rectangle(rect.X + borderThickness / 2, rect.Y + borderThickness / 2, rect.Width - borderThickness, rect.Height - borderThickness));
+                        clipPath.AddEllipse(new Rectangle(rect.X + borderThickness / 2, rect.Y + borderThickness / 2, rect.Width - borderThickness, rect.Height - borderThickness));
                     }
-                    var wBBrushPath = new GraphicsPath();
+                    var waveBehindPath = new GraphicsPath();
                     // A closed cardinal spline through the alternating flat and crest points turns
                     // the zigzag into a smooth wave.
-                    wBBrushPath.AddClosedCurve(waveFrontPointLists);
-                    var wBBrushRegion = new Region(wBBrushPath);
+                    waveBehindPath.AddClosedCurve(waveBehindPoints);
+                    var waveBehindRegion = new Region(waveBehindPath);
                     // Each layer is clipped to the same inner shape as the background. The layers
                     // are drawn back first, then front, and the border and text are drawn over
                     // them afterwards.
-                    wBBrushRegion.Intersect(rgp);
-                    g.FillRegion(wBBrush, wBBrushRegion);
-                    wBBrushPath.Dispose();
-                    wBBrushRegion.Dispose();
-                    var wFBrushPath = new GraphicsPath();
-                    wFBrushPath.AddClosedCurve(waveBehindPointLists);
-                    var wFBrushRegion = new Region(wFBrushPath);
-                    wFBrushRegion.Intersect(rgp);
-                    g.FillRegion(wFBrush, wFBrushRegion);
-                    wFBrushPath.Dispose();
-                    wFBrushRegion.Dispose();
-                    rgp.Dispose();
+                    waveBehindRegion.Intersect(clipPath);
+                    g.FillRegion(waveBehindBrush, waveBehindRegion);
+                    waveBehindPath.Dispose();
+                    waveBehindRegion.Dispose();
+                    var waveFrontPath = new GraphicsPath();
+                    waveFrontPath.AddClosedCurve(waveFrontPoints);
+                    var waveFrontRegion = new Region(waveFrontPath);
+                    waveFrontRegion.Intersect(clipPath);
+                    g.FillRegion(waveFrontBrush, waveFrontRegion);
+                    waveFrontPath.Dispose();
+                    waveFrontRegion.Dispose();
+                    clipPath.Dispose();
                 }
-                wFBrush.Dispose();
-                wBBrush.Dispose();
+                waveFrontBrush.Dispose();
+                waveBehindBrush.Dispose();
             }
             // The unscaled property decides whether a border is drawn, while the DPI-scaled value
             // sets the pen width.
@@ -840,19 +840,19 @@ namespace QUASAREL {
         /// 设置控件显示形状
         /// </summary>
         private void SetControlShape() {
-            Region rgn = null;
+            Region shapeRegion = null;
             if (style == WaterRipplesStyles.Quadrangle) {
-                rgn = new Region(ClientRectangle);
+                shapeRegion = new Region(ClientRectangle);
             }
             else {
                 var gp = new GraphicsPath();
                 gp.AddEllipse(ClientRectangle);
-                rgn = new Region(gp);
+                shapeRegion = new Region(gp);
                 gp.Dispose();
             }
             // The region clips both painting and mouse input to the chosen shape. For the circle
             // that is the ellipse filling the client area.
-            this.Region = rgn;
+            this.Region = shapeRegion;
         }
 
         #endregion
