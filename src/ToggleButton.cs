@@ -617,7 +617,7 @@ namespace QUASAREL
             get
             {
                 // Default size is 90 x 24 pixels.
-                return new System.Drawing.Size(90, 0x18);
+                return new System.Drawing.Size(90, 24);
             }
         }
 
@@ -730,20 +730,20 @@ namespace QUASAREL
             this.roundEnabled = true;
             this.autoCheck = true;
             this._Checked = false;
-            this.borderUnCheckedColor = System.Drawing.Color.FromArgb(110, 0x99, 0x99);
-            this.borderCheckedColor = System.Drawing.Color.FromArgb(110, 0x99, 0x99);
-            this.backUnCheckedNormalColor = System.Drawing.Color.FromArgb(0x99, 0xcc, 0xcc);
+            this.borderUnCheckedColor = System.Drawing.Color.FromArgb(110, 153, 153);
+            this.borderCheckedColor = System.Drawing.Color.FromArgb(110, 153, 153);
+            this.backUnCheckedNormalColor = System.Drawing.Color.FromArgb(153, 204, 204);
             this.textUnCheckedNormalColor = System.Drawing.Color.White;
-            this.backUnCheckedEnterColor = System.Drawing.Color.FromArgb(0x99, 0xcc, 0xcc);
+            this.backUnCheckedEnterColor = System.Drawing.Color.FromArgb(153, 204, 204);
             this.textUncheckedEnterColor = System.Drawing.Color.White;
-            this.backCheckedNormalColor = System.Drawing.Color.FromArgb(120, 0xa9, 0xa9);
+            this.backCheckedNormalColor = System.Drawing.Color.FromArgb(120, 169, 169);
             this.textCheckedNormalColor = System.Drawing.Color.White;
-            this.backCheckedEnterColor = System.Drawing.Color.FromArgb(120, 0xa9, 0xa9);
+            this.backCheckedEnterColor = System.Drawing.Color.FromArgb(120, 169, 169);
             this.textCheckedEnterColor = System.Drawing.Color.White;
             this.textAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.icoVisible = false;
             this.icoAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.icoSize = new System.Drawing.Size(0x10, 0x10);
+            this.icoSize = new System.Drawing.Size(16, 16);
             this.icoUnCheckedIndexer = new ImageIndexer();
             this.icoCheckedIndexer = new ImageIndexer();
             this.mousedowntype = System.Windows.Forms.MouseButtons.None;
