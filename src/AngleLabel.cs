@@ -239,11 +239,11 @@ namespace QUASAREL
                 G.RotateTransform(Angle);
                 G.TranslateTransform(ClientRectangle.X - ClientRectangle.Width / 2, ClientRectangle.Y - ClientRectangle.Height / 2);
             }
-            SolidBrush B = new SolidBrush(ControlHelper.ConvertToAutoColor(this, ForeColor));
+            SolidBrush textBrush = new SolidBrush(ControlHelper.ConvertToAutoColor(this, ForeColor));
             // The text is centred with integer halves. For a 40x20 client area and 32x14 text it
             // is drawn at (4,3).
-            G.DrawString(Text, Font, B, new PointF(ClientRectangle.X + ClientRectangle.Width / 2 - controlTextSize.Width / 2, ClientRectangle.Y + ClientRectangle.Height / 2 - controlTextSize.Height / 2));
-            B.Dispose();
+            G.DrawString(Text, Font, textBrush, new PointF(ClientRectangle.X + ClientRectangle.Width / 2 - controlTextSize.Width / 2, ClientRectangle.Y + ClientRectangle.Height / 2 - controlTextSize.Height / 2));
+            textBrush.Dispose();
             // Resetting the transform keeps the rotation from carrying over to later drawing on
             // this Graphics.
             G.ResetTransform();
@@ -278,9 +278,9 @@ namespace QUASAREL
                 // During a rotation the new box is centred on the old centre. Old (100,50) at
                 // 60x14 has its centre at (130,57). A new 20x60 box asked for at (100,50) goes to
                 // (120,27).
-                Point P = new Point(Location.X + Width / 2 + (x - Location.X), Location.Y + Height / 2 + (y - Location.Y));
-                x = P.X - width / 2;
-                y = P.Y - height / 2;
+                Point center = new Point(Location.X + Width / 2 + (x - Location.X), Location.Y + Height / 2 + (y - Location.Y));
+                x = center.X - width / 2;
+                y = center.Y - height / 2;
             }
             base.SetBoundsCore(x, y, width, height, specified);
         }

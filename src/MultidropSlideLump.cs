@@ -426,7 +426,7 @@ namespace QUASAREL
             // The walk below moves away from this lump in the direction of travel and collects
             // each unlocked neighbour that the new value would cross. It stops at the first
             // neighbour that is not crossed, or at a locked one.
-            double value2 = value;
+            double newValue = value;
             List<MultidropSlideLump> lumps = new List<MultidropSlideLump>();
             if (owner.Items.Count > 1)
             {
@@ -445,7 +445,7 @@ namespace QUASAREL
                             // third lump to 15 ends at 20 and pushes nothing.
                             if (owner.Items[i].LumpLocked)
                             {
-                                value2 = owner.Items[i].SelfValue;
+                                newValue = owner.Items[i].SelfValue;
                                 break;
                             }
                             lumps.Add(owner.Items[i]);
@@ -466,7 +466,7 @@ namespace QUASAREL
                         {
                             if (owner.Items[i].LumpLocked)
                             {
-                                value2 = owner.Items[i].SelfValue;
+                                newValue = owner.Items[i].SelfValue;
                                 break;
                             }
                             lumps.Add(owner.Items[i]);
@@ -479,7 +479,7 @@ namespace QUASAREL
                 }
                 // This is reached when a locked neighbour already sits at this lump's value, so
                 // nothing moves and no event fires.
-                if (selfValue == value2)
+                if (selfValue == newValue)
                 {
                     return false;
                 }
@@ -487,14 +487,14 @@ namespace QUASAREL
                 // own ValueChanged. During those events this lump still holds its old value.
                 for (int i = lumps.Count - 1; i >= 0; i--)
                 {
-                    lumps[i].selfValue = value2;
+                    lumps[i].selfValue = newValue;
                     owner.InitializeLumpRectangle(lumps[i]);
                     // The first argument is the lump being moved, the second is the lump pushed by
                     // it, and the third is the full list of pushed lumps.
                     owner.OnValueChanged(new MultidropSlideValueChangedEventArgs(owner.Items[myIndex], lumps[i], lumps));
                 }
             }
-            selfValue = value2;
+            selfValue = newValue;
             owner.InitializeLumpRectangle(this);
             // The pushed list is passed as null rather than as an empty list when no neighbour
             // moved.

@@ -124,7 +124,7 @@ namespace QUASAREL
 
                 // Pen width is the DPI-scaled bar thickness rounded up, for example 6 × 1.25 = 7.5
                 // → 8.
-                int scroll_slide_thickness = (int)Math.Ceiling((float)(ScrollStyle.BarThickness * ScaleDpi));
+                int scroll_slide_thickness = (int)Math.Ceiling(ScrollStyle.BarThickness * ScaleDpi);
                 // The slider shows its hover colour both while hovered and while being dragged.
                 Pen scroll_slide_color_pen = new Pen((mousedownType == 2 || (mouseenterObject == ScrollStyle) ? ScrollStyle.SlideEnterColor : ScrollStyle.SlideNormalColor), scroll_slide_thickness);
                 // With round caps, each end is pulled in by half the pen width so the rounded caps
@@ -148,9 +148,9 @@ namespace QUASAREL
             // given size.
             if (BorderVisible)
             {
-                Pen bartwePen = new Pen(BorderColor, 1);
-                g.DrawRectangle(bartwePen, new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - 1, ClientRectangle.Height - 1));
-                bartwePen.Dispose();
+                Pen borderPen = new Pen(BorderColor, 1);
+                g.DrawRectangle(borderPen, new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - 1, ClientRectangle.Height - 1));
+                borderPen.Dispose();
             }
         }
 

@@ -379,12 +379,12 @@ namespace QUASAREL
             // is 1.
             get
             {
-                int l = 0;
+                int level = 0;
                 SingleAccordionNode n = this;
                 while (true)
                 {
-                    if (n.Parent == null) { return l; }
-                    l++;
+                    if (n.Parent == null) { return level; }
+                    level++;
                     n = n.Parent;
                 }
             }

@@ -692,18 +692,18 @@ namespace QUASAREL
 
 			#region 循环---绘制标签
 
-			int ii = 0;
-			while (ii < TabCount)//每个标签页
+			int i = 0;
+			while (i < TabCount)//每个标签页
 			{
 				// Tabs that are not currently visible are skipped. The index is advanced before
 				// continue; without that the loop would never end.
-				if (!GetTabItemVisualStatus(TabPages[ii]))
+				if (!GetTabItemVisualStatus(TabPages[i]))
 				{
-					++ii;
+					++i;
 					continue;
 				}
 
-				TabPagePlus tab_page = TabPages[ii];
+				TabPagePlus tab_page = TabPages[i];
 
 				#region 必要数据
 
@@ -760,9 +760,9 @@ namespace QUASAREL
 				// The clip is narrowed further to the tab's C_Rect, so the icon, text and buttons
 				// cannot draw over the outer part of the tab shape. The background above still
 				// uses the full path.
-				Region r = paint_region.Clone();
-				r.Intersect(tab_page.C_Rect);
-				g.Clip = r;
+				Region content_region = paint_region.Clone();
+				content_region.Intersect(tab_page.C_Rect);
+				g.Clip = content_region;
 
 				DrawTabItemIco(g, tab_page, item_clip_bounds_c);
 				DrawTabItemText(g, tab_page, item_clip_bounds_c,
@@ -779,11 +779,11 @@ namespace QUASAREL
 
 				// Both regions are disposed on every pass. g.Clip is left holding the last tab's
 				// clip after the loop ends.
-				r.Dispose();
+				content_region.Dispose();
 				paint_region.Dispose();
 				#endregion
 
-				++ii;
+				++i;
 			}
 			// Shared brushes live across all tabs and are disposed once here. Brushes for a single
 			// tab are disposed inside DrawTabItemBackground and DrawTabItemText instead.

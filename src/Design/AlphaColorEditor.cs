@@ -86,18 +86,18 @@ namespace QUASAREL.Design
             if (!(e.Value is Color))
                 return;
             Color alphaColor = (Color)e.Value;
-            Pen ele = new Pen(Color.Gray);
-            SolidBrush eleBr = new SolidBrush(alphaColor == Color.Empty || alphaColor==Color.Transparent ? Color.Empty : Color.FromArgb(alphaColor.R, alphaColor.G, alphaColor.B));
-            SolidBrush eleBr2 = new SolidBrush(alphaColor);
-            e.Graphics.FillRectangle(eleBr, new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width/2, e.Bounds.Height));
+            Pen dividerPen = new Pen(Color.Gray);
+            SolidBrush opaqueBrush = new SolidBrush(alphaColor == Color.Empty || alphaColor==Color.Transparent ? Color.Empty : Color.FromArgb(alphaColor.R, alphaColor.G, alphaColor.B));
+            SolidBrush alphaBrush = new SolidBrush(alphaColor);
+            e.Graphics.FillRectangle(opaqueBrush, new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width/2, e.Bounds.Height));
             if(!(alphaColor == Color.Empty || alphaColor==Color.Transparent) )
-                e.Graphics.DrawLine(ele, e.Bounds.X + e.Bounds.Width/2 +1, e.Bounds.Y, e.Bounds.X + e.Bounds.Width/2+1, e.Bounds.Bottom - 2);
+                e.Graphics.DrawLine(dividerPen, e.Bounds.X + e.Bounds.Width/2 +1, e.Bounds.Y, e.Bounds.X + e.Bounds.Width/2+1, e.Bounds.Bottom - 2);
 
-            e.Graphics.FillRectangle(eleBr2, new Rectangle(e.Bounds.X + e.Bounds.Width / 2, e.Bounds.Y, e.Bounds.Width / 2, e.Bounds.Height));
+            e.Graphics.FillRectangle(alphaBrush, new Rectangle(e.Bounds.X + e.Bounds.Width / 2, e.Bounds.Y, e.Bounds.Width / 2, e.Bounds.Height));
 
-            eleBr.Dispose();
-            eleBr2.Dispose();
-            ele.Dispose();
+            opaqueBrush.Dispose();
+            alphaBrush.Dispose();
+            dividerPen.Dispose();
         }
     }
 }

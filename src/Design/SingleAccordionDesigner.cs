@@ -65,10 +65,10 @@ namespace QUASAREL.Design {
         }
         //命中测试
         protected override bool GetHitTest(Point point) {
-            SingleAccordion tw = (SingleAccordion)Control;
+            SingleAccordion sa = (SingleAccordion)Control;
             // The point arrives in screen coordinates. Returning true routes the mouse to the
             // control instead of the designer, only where HitTestSroll says so.
-            return tw.HitTestSroll(Control.PointToClient(point));
+            return sa.HitTestSroll(Control.PointToClient(point));
         }
         /// <summary>
         /// 消息处理，自处理，阻挡外部消息
