@@ -11,7 +11,7 @@ namespace QUASAREL
     /// A toggle button whose colours, icon and text depend on both the checked state and mouse
     /// hover. It plays a ripple animation on each press.
     /// </summary>
-    [Description("开关按钮控件"), ToolboxItem(true), ToolboxBitmap(typeof(QUASAREL.ToggleButton), "Controls.ToggleButton.ToggleButton.bmp"), TypeConverter(typeof(PropertyOrderConverter)), DefaultProperty("Text"), DefaultEvent("CheckedChanged")]
+    [Description("开关按钮控件"), ToolboxItem(true), ToolboxBitmap(typeof(ToggleButton), "Controls.ToggleButton.ToggleButton.bmp"), TypeConverter(typeof(PropertyOrderConverter)), DefaultProperty("Text"), DefaultEvent("CheckedChanged")]
     public class ToggleButton : MainThreadAnimationControl
     {
         /// <summary>
@@ -159,7 +159,7 @@ namespace QUASAREL
         }
 
         [DefaultValue(typeof(Color), "White"), Category("杂项"), Description("控件激活的虚线框颜色"), PropertyOrder(-200.0)]
-        public System.Drawing.Color ActivateColor
+        public Color ActivateColor
         {
             get
             {
@@ -217,7 +217,7 @@ namespace QUASAREL
         }
 
         [Description("边框颜色(未选中)"), PropertyOrder(-195.0), Category("杂项"), DefaultValue(typeof(Color), "110, 153, 153")]
-        public System.Drawing.Color BorderUnCheckedColor
+        public Color BorderUnCheckedColor
         {
             get
             {
@@ -234,7 +234,7 @@ namespace QUASAREL
         }
 
         [Description("边框颜色(已选中)"), PropertyOrder(-194.0), Category("杂项"), DefaultValue(typeof(Color), "110, 153, 153")]
-        public System.Drawing.Color BorderCheckedColor
+        public Color BorderCheckedColor
         {
             get
             {
@@ -251,7 +251,7 @@ namespace QUASAREL
         }
 
         [Description("背景颜色(未选中、正常)"), PropertyOrder(-193.0), Category("杂项"), DefaultValue(typeof(Color), "153, 204, 204")]
-        public System.Drawing.Color BackUnCheckedNormalColor
+        public Color BackUnCheckedNormalColor
         {
             get
             {
@@ -268,7 +268,7 @@ namespace QUASAREL
         }
 
         [PropertyOrder(-192.0), Description("文本颜色(未选中、正常)"), Category("杂项"), DefaultValue(typeof(Color), "White")]
-        public System.Drawing.Color TextUnCheckedNormalColor
+        public Color TextUnCheckedNormalColor
         {
             get
             {
@@ -285,7 +285,7 @@ namespace QUASAREL
         }
 
         [Description("背景颜色(未选中、鼠标进入)"), PropertyOrder(-191.0), Category("杂项"), DefaultValue(typeof(Color), "153, 204, 204")]
-        public System.Drawing.Color BackUnCheckedEnterColor
+        public Color BackUnCheckedEnterColor
         {
             get
             {
@@ -302,7 +302,7 @@ namespace QUASAREL
         }
 
         [PropertyOrder(-190.0), Category("杂项"), Description("文本颜色(未选中、鼠标进入)"), DefaultValue(typeof(Color), "White")]
-        public System.Drawing.Color TextUncheckedEnterColor
+        public Color TextUncheckedEnterColor
         {
             get
             {
@@ -319,7 +319,7 @@ namespace QUASAREL
         }
 
         [Category("杂项"), DefaultValue(typeof(Color), "120, 169, 169"), Description("背景颜色(已选中、正常)"), PropertyOrder(-188.0)]
-        public System.Drawing.Color BackCheckedNormalColor
+        public Color BackCheckedNormalColor
         {
             get
             {
@@ -336,7 +336,7 @@ namespace QUASAREL
         }
 
         [Category("杂项"), Description("文本颜色(已选中、正常)"), DefaultValue(typeof(Color), "White"), PropertyOrder(-187.0)]
-        public System.Drawing.Color TextCheckedNormalColor
+        public Color TextCheckedNormalColor
         {
             get
             {
@@ -353,7 +353,7 @@ namespace QUASAREL
         }
 
         [PropertyOrder(-185.0), DefaultValue(typeof(Color), "120, 169, 169"), Category("杂项"), Description("背景颜色(已选中、鼠标进入)")]
-        public System.Drawing.Color BackCheckedEnterColor
+        public Color BackCheckedEnterColor
         {
             get
             {
@@ -370,7 +370,7 @@ namespace QUASAREL
         }
 
         [PropertyOrder(-184.0), DefaultValue(typeof(Color), "White"), Description("文本颜色(已选中、鼠标进入)"), Category("杂项")]
-        public System.Drawing.Color TextCheckedEnterColor
+        public Color TextCheckedEnterColor
         {
             get
             {
@@ -386,8 +386,8 @@ namespace QUASAREL
             }
         }
 
-        [Category("杂项"), Description("文本对齐方式"), PropertyOrder(-183.0), DefaultValue(System.Drawing.ContentAlignment.MiddleCenter)]
-        public System.Drawing.ContentAlignment TextAlign
+        [Category("杂项"), Description("文本对齐方式"), PropertyOrder(-183.0), DefaultValue(ContentAlignment.MiddleCenter)]
+        public ContentAlignment TextAlign
         {
             get
             {
@@ -420,8 +420,8 @@ namespace QUASAREL
             }
         }
 
-        [DefaultValue(System.Drawing.ContentAlignment.MiddleLeft), Category("杂项_图标"), Description("图标对齐方式"), PropertyOrder(-180.0)]
-        public System.Drawing.ContentAlignment IcoAlign
+        [DefaultValue(ContentAlignment.MiddleLeft), Category("杂项_图标"), Description("图标对齐方式"), PropertyOrder(-180.0)]
+        public ContentAlignment IcoAlign
         {
             get
             {
@@ -465,7 +465,7 @@ namespace QUASAREL
         }
 
         [Description("获取在控件上显示的图像的ImageList "), Category("杂项_图标"), PropertyOrder(-174.0), DefaultValue((string) null), RefreshProperties(RefreshProperties.Repaint)]
-        public System.Windows.Forms.ImageList ImageList
+        public ImageList ImageList
         {
             get
             {
@@ -604,33 +604,33 @@ namespace QUASAREL
             }
         }
 
-        protected override System.Windows.Forms.Padding DefaultPadding
+        protected override Padding DefaultPadding
         {
             get
             {
-                return new System.Windows.Forms.Padding(3, 3, 3, 3);
+                return new Padding(3, 3, 3, 3);
             }
         }
 
-        protected override System.Drawing.Size DefaultSize
+        protected override Size DefaultSize
         {
             get
             {
                 // Default size is 90 x 24 pixels.
-                return new System.Drawing.Size(90, 24);
+                return new Size(90, 24);
             }
         }
 
-        protected override System.Windows.Forms.ImeMode DefaultImeMode
+        protected override ImeMode DefaultImeMode
         {
             get
             {
-                return System.Windows.Forms.ImeMode.Disable;
+                return ImeMode.Disable;
             }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never), Browsable(false)]
-        public new System.Windows.Forms.ImeMode ImeMode
+        public new ImeMode ImeMode
         {
             get
             {
@@ -643,7 +643,7 @@ namespace QUASAREL
         }
 
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
-        public override System.Windows.Forms.RightToLeft RightToLeft
+        public override RightToLeft RightToLeft
         {
             get
             {
@@ -673,7 +673,7 @@ namespace QUASAREL
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), EditorBrowsable(EditorBrowsableState.Never), DefaultValue(typeof(Color), "Transparent")]
-        public new System.Drawing.Color BackColor
+        public new Color BackColor
         {
             get
             {
@@ -686,7 +686,7 @@ namespace QUASAREL
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), EditorBrowsable(EditorBrowsableState.Never)]
-        public new System.Drawing.Image BackgroundImage
+        public new Image BackgroundImage
         {
             get
             {
@@ -699,7 +699,7 @@ namespace QUASAREL
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
-        public new System.Windows.Forms.ImageLayout BackgroundImageLayout
+        public new ImageLayout BackgroundImageLayout
         {
             get
             {
@@ -712,7 +712,7 @@ namespace QUASAREL
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), EditorBrowsable(EditorBrowsableState.Never)]
-        public override System.Drawing.Color ForeColor
+        public override Color ForeColor
         {
             get
             {
@@ -726,47 +726,47 @@ namespace QUASAREL
 
         public ToggleButton()
         {
-            this.activateColor = System.Drawing.Color.White;
+            this.activateColor = Color.White;
             this.roundEnabled = true;
             this.autoCheck = true;
             this._Checked = false;
-            this.borderUnCheckedColor = System.Drawing.Color.FromArgb(110, 153, 153);
-            this.borderCheckedColor = System.Drawing.Color.FromArgb(110, 153, 153);
-            this.backUnCheckedNormalColor = System.Drawing.Color.FromArgb(153, 204, 204);
-            this.textUnCheckedNormalColor = System.Drawing.Color.White;
-            this.backUnCheckedEnterColor = System.Drawing.Color.FromArgb(153, 204, 204);
-            this.textUncheckedEnterColor = System.Drawing.Color.White;
-            this.backCheckedNormalColor = System.Drawing.Color.FromArgb(120, 169, 169);
-            this.textCheckedNormalColor = System.Drawing.Color.White;
-            this.backCheckedEnterColor = System.Drawing.Color.FromArgb(120, 169, 169);
-            this.textCheckedEnterColor = System.Drawing.Color.White;
-            this.textAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.borderUnCheckedColor = Color.FromArgb(110, 153, 153);
+            this.borderCheckedColor = Color.FromArgb(110, 153, 153);
+            this.backUnCheckedNormalColor = Color.FromArgb(153, 204, 204);
+            this.textUnCheckedNormalColor = Color.White;
+            this.backUnCheckedEnterColor = Color.FromArgb(153, 204, 204);
+            this.textUncheckedEnterColor = Color.White;
+            this.backCheckedNormalColor = Color.FromArgb(120, 169, 169);
+            this.textCheckedNormalColor = Color.White;
+            this.backCheckedEnterColor = Color.FromArgb(120, 169, 169);
+            this.textCheckedEnterColor = Color.White;
+            this.textAlign = ContentAlignment.MiddleCenter;
             this.icoVisible = false;
-            this.icoAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.icoSize = new System.Drawing.Size(16, 16);
+            this.icoAlign = ContentAlignment.MiddleLeft;
+            this.icoSize = new Size(16, 16);
             this.icoUnCheckedIndexer = new ImageIndexer();
             this.icoCheckedIndexer = new ImageIndexer();
-            this.mousedowntype = System.Windows.Forms.MouseButtons.None;
+            this.mousedowntype = MouseButtons.None;
             this.mouseenterobject = null;
             this.animationing = false;
             this.animationAllTime = 250.0;
             this.animationUsedTime = 0.0;
-            this.animationpoint = System.Drawing.Point.Empty;
-            base.SetStyle(System.Windows.Forms.ControlStyles.UserPaint, true);
-            base.SetStyle(System.Windows.Forms.ControlStyles.AllPaintingInWmPaint, true);
-            base.SetStyle(System.Windows.Forms.ControlStyles.OptimizedDoubleBuffer, true);
-            base.SetStyle(System.Windows.Forms.ControlStyles.ResizeRedraw, true);
-            base.SetStyle(System.Windows.Forms.ControlStyles.SupportsTransparentBackColor, true);
+            this.animationpoint = Point.Empty;
+            base.SetStyle(ControlStyles.UserPaint, true);
+            base.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
+            base.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
+            base.SetStyle(ControlStyles.ResizeRedraw, true);
+            base.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             // The standard click handling is turned off because OnMouseUp raises Click itself.
             // Leaving it on would raise Click twice per press.
-            base.SetStyle(System.Windows.Forms.ControlStyles.StandardClick, false);
+            base.SetStyle(ControlStyles.StandardClick, false);
             // Double-click is turned off, so two quick presses arrive as two separate clicks and
             // toggle twice.
-            base.SetStyle(System.Windows.Forms.ControlStyles.StandardDoubleClick, false);
+            base.SetStyle(ControlStyles.StandardDoubleClick, false);
             this.SuspendLayout();
             // A transparent back colour needs the SupportsTransparentBackColor style set above, so
             // the style must be set before this assignment.
-            this.BackColor = System.Drawing.Color.Transparent;
+            this.BackColor = Color.Transparent;
             // The shape is set once for the default size. After that, OnResize keeps it in step.
             this.SetControlShape();
             this.ResumeLayout();
@@ -785,7 +785,7 @@ namespace QUASAREL
                 AnimationStop(this);
                 this.animationing = false;
                 this.animationUsedTime = 0.0;
-                this.animationpoint = System.Drawing.Point.Empty;
+                this.animationpoint = Point.Empty;
             }
             // A repaint is requested on every tick, including the final one. This clears the last
             // ripple frame from the screen.
@@ -856,13 +856,13 @@ namespace QUASAREL
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            if (e.KeyData == System.Windows.Forms.Keys.Space)
+            if (e.KeyData == Keys.Space)
             {
                 this.animationing = true;
                 this.animationUsedTime = 0.0;
                 // The ripple starts at the centre of the client area, because a key press has no
                 // pointer location. Example: a 90 x 24 control gives the point (45, 12).
-                this.animationpoint = new System.Drawing.Point(base.ClientRectangle.X + (base.ClientRectangle.Width / 2), base.ClientRectangle.Y + (base.ClientRectangle.Height / 2));
+                this.animationpoint = new Point(base.ClientRectangle.X + (base.ClientRectangle.Width / 2), base.ClientRectangle.Y + (base.ClientRectangle.Height / 2));
                 AnimationStart(this);
                 this.Invalidate();
             }
@@ -871,7 +871,7 @@ namespace QUASAREL
 
         protected override void OnKeyUp(KeyEventArgs e)
         {
-            if (e.KeyData == System.Windows.Forms.Keys.Space)
+            if (e.KeyData == Keys.Space)
             {
                 // The Space key mirrors the mouse: pressing it starts a ripple from the centre,
                 // and releasing it raises Click. Unlike a mouse release, this path raises no
@@ -956,16 +956,16 @@ namespace QUASAREL
             Graphics graphics = e.Graphics;
             // The icon follows the current state. With only one of the two state images set, the
             // icon disappears in the other state.
-            System.Drawing.Image image = this.Checked ? this.IcoChecked : this.IcoUnChecked;
+            Image image = this.Checked ? this.IcoChecked : this.IcoUnChecked;
             // Padding and icon size are scaled by ScaleDpi and rounded up, so they never shrink
             // below their design size. Example: padding 3 at a scale of 1.25 gives ceil(3.75) = 4.
-            System.Windows.Forms.Padding padding = new System.Windows.Forms.Padding((int) Math.Ceiling(base.Padding.Left * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Top * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Right * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Bottom * base.ScaleDpi));
+            Padding padding = new Padding((int) Math.Ceiling(base.Padding.Left * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Top * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Right * base.ScaleDpi), (int) Math.Ceiling(base.Padding.Bottom * base.ScaleDpi));
             // A zero size means no icon is drawn. The icon is also hidden when IcoVisible is true
             // but the image for the current state is null.
-            System.Drawing.Size size = (this.IcoVisible && (image != null)) ? new System.Drawing.Size((int) Math.Ceiling(this.IcoSize.Width * base.ScaleDpi), (int) Math.Ceiling(this.IcoSize.Height * base.ScaleDpi)) : new System.Drawing.Size(0, 0);
-            System.Drawing.Color backColor = System.Drawing.Color.Empty;
-            System.Drawing.Color foreColor = System.Drawing.Color.Empty;
-            System.Drawing.Color borderColor = System.Drawing.Color.Empty;
+            Size size = (this.IcoVisible && (image != null)) ? new Size((int) Math.Ceiling(this.IcoSize.Width * base.ScaleDpi), (int) Math.Ceiling(this.IcoSize.Height * base.ScaleDpi)) : new Size(0, 0);
+            Color backColor = Color.Empty;
+            Color foreColor = Color.Empty;
+            Color borderColor = Color.Empty;
             if (this.Checked)
             {
                 // The hover colours apply only while the pointer is over this control. Leaving,
@@ -1006,29 +1006,29 @@ namespace QUASAREL
             if (this.IcoVisible && (image != null))
             {
                 Rectangle iconRect = new Rectangle(0, 0, size.Width, size.Height);
-                if ((this.IcoAlign == System.Drawing.ContentAlignment.TopLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomLeft))
+                if ((this.IcoAlign == ContentAlignment.TopLeft) || (this.IcoAlign == ContentAlignment.MiddleLeft) || (this.IcoAlign == ContentAlignment.BottomLeft))
                 {
                     iconRect.X = base.ClientRectangle.X + padding.Left;
                 }
-                else if ((this.IcoAlign == System.Drawing.ContentAlignment.TopCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomCenter))
+                else if ((this.IcoAlign == ContentAlignment.TopCenter) || (this.IcoAlign == ContentAlignment.MiddleCenter) || (this.IcoAlign == ContentAlignment.BottomCenter))
                 {
                     // Centring uses the full client width and ignores padding, while the left and
                     // right alignments do respect padding.
                     iconRect.X = base.ClientRectangle.X + ((base.ClientRectangle.Width - size.Width) / 2);
                 }
-                else if ((this.IcoAlign == System.Drawing.ContentAlignment.TopRight) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleRight) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomRight))
+                else if ((this.IcoAlign == ContentAlignment.TopRight) || (this.IcoAlign == ContentAlignment.MiddleRight) || (this.IcoAlign == ContentAlignment.BottomRight))
                 {
                     iconRect.X = (base.ClientRectangle.Right - padding.Right) - size.Width;
                 }
-                if ((this.IcoAlign == System.Drawing.ContentAlignment.TopLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.TopCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.TopRight))
+                if ((this.IcoAlign == ContentAlignment.TopLeft) || (this.IcoAlign == ContentAlignment.TopCenter) || (this.IcoAlign == ContentAlignment.TopRight))
                 {
                     iconRect.Y = base.ClientRectangle.Y + padding.Top;
                 }
-                else if ((this.IcoAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.MiddleRight))
+                else if ((this.IcoAlign == ContentAlignment.MiddleLeft) || (this.IcoAlign == ContentAlignment.MiddleCenter) || (this.IcoAlign == ContentAlignment.MiddleRight))
                 {
                     iconRect.Y = base.ClientRectangle.Y + ((base.ClientRectangle.Height - size.Height) / 2);
                 }
-                else if ((this.IcoAlign == System.Drawing.ContentAlignment.BottomLeft) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomCenter) || (this.IcoAlign == System.Drawing.ContentAlignment.BottomRight))
+                else if ((this.IcoAlign == ContentAlignment.BottomLeft) || (this.IcoAlign == ContentAlignment.BottomCenter) || (this.IcoAlign == ContentAlignment.BottomRight))
                 {
                     iconRect.Y = (base.ClientRectangle.Bottom - padding.Bottom) - size.Height;
                 }
@@ -1040,7 +1040,7 @@ namespace QUASAREL
                 {
                     // While disabled, a separate disabled copy of the icon is created on every
                     // paint and disposed immediately after drawing.
-                    System.Drawing.Image grayImage = ControlHelper.CreateDisabledImage(image);
+                    Image grayImage = ControlHelper.CreateDisabledImage(image);
                     graphics.DrawImage(grayImage, iconRect);
                     grayImage.Dispose();
                 }
@@ -1056,27 +1056,27 @@ namespace QUASAREL
                 // though its box were shorter. Example: a measured height of 20 becomes 16.
                 textSizeF = new SizeF(textSizeF.Width, textSizeF.Height - ((textSizeF.Height * 2f) / 10f));
                 RectangleF textRectF = new RectangleF(0f, 0f, textSizeF.Width, textSizeF.Height);
-                if ((this.TextAlign == System.Drawing.ContentAlignment.TopLeft) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.TextAlign == System.Drawing.ContentAlignment.BottomLeft))
+                if ((this.TextAlign == ContentAlignment.TopLeft) || (this.TextAlign == ContentAlignment.MiddleLeft) || (this.TextAlign == ContentAlignment.BottomLeft))
                 {
                     textRectF.X = base.ClientRectangle.X + padding.Left;
                 }
-                else if ((this.TextAlign == System.Drawing.ContentAlignment.TopCenter) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.TextAlign == System.Drawing.ContentAlignment.BottomCenter))
+                else if ((this.TextAlign == ContentAlignment.TopCenter) || (this.TextAlign == ContentAlignment.MiddleCenter) || (this.TextAlign == ContentAlignment.BottomCenter))
                 {
                     textRectF.X = base.ClientRectangle.X + ((base.ClientRectangle.Width - textSizeF.Width) / 2f);
                 }
-                else if ((this.TextAlign == System.Drawing.ContentAlignment.TopRight) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleRight) || (this.TextAlign == System.Drawing.ContentAlignment.BottomRight))
+                else if ((this.TextAlign == ContentAlignment.TopRight) || (this.TextAlign == ContentAlignment.MiddleRight) || (this.TextAlign == ContentAlignment.BottomRight))
                 {
                     textRectF.X = (base.ClientRectangle.Right - padding.Right) - textSizeF.Width;
                 }
-                if ((this.TextAlign == System.Drawing.ContentAlignment.TopLeft) || (this.TextAlign == System.Drawing.ContentAlignment.TopCenter) || (this.TextAlign == System.Drawing.ContentAlignment.TopRight))
+                if ((this.TextAlign == ContentAlignment.TopLeft) || (this.TextAlign == ContentAlignment.TopCenter) || (this.TextAlign == ContentAlignment.TopRight))
                 {
                     textRectF.Y = base.ClientRectangle.Y + padding.Top;
                 }
-                else if ((this.TextAlign == System.Drawing.ContentAlignment.MiddleLeft) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleCenter) || (this.TextAlign == System.Drawing.ContentAlignment.MiddleRight))
+                else if ((this.TextAlign == ContentAlignment.MiddleLeft) || (this.TextAlign == ContentAlignment.MiddleCenter) || (this.TextAlign == ContentAlignment.MiddleRight))
                 {
                     textRectF.Y = base.ClientRectangle.Y + ((base.ClientRectangle.Height - textSizeF.Height) / 2f);
                 }
-                else if ((this.TextAlign == System.Drawing.ContentAlignment.BottomLeft) || (this.TextAlign == System.Drawing.ContentAlignment.BottomCenter) || (this.TextAlign == System.Drawing.ContentAlignment.BottomRight))
+                else if ((this.TextAlign == ContentAlignment.BottomLeft) || (this.TextAlign == ContentAlignment.BottomCenter) || (this.TextAlign == ContentAlignment.BottomRight))
                 {
                     textRectF.Y = (base.ClientRectangle.Bottom - padding.Bottom) - textSizeF.Height;
                 }
@@ -1178,26 +1178,26 @@ namespace QUASAREL
             path.Dispose();
         }
 
-        private System.Windows.Forms.ImageList imageList;
+        private ImageList imageList;
         private static readonly object EventCheckedChanged = new object();
-        private System.Drawing.Color activateColor;
+        private Color activateColor;
         private bool roundEnabled;
         private bool autoCheck;
         private bool _Checked;
-        private System.Drawing.Color borderUnCheckedColor;
-        private System.Drawing.Color borderCheckedColor;
-        private System.Drawing.Color backUnCheckedNormalColor;
-        private System.Drawing.Color textUnCheckedNormalColor;
-        private System.Drawing.Color backUnCheckedEnterColor;
-        private System.Drawing.Color textUncheckedEnterColor;
-        private System.Drawing.Color backCheckedNormalColor;
-        private System.Drawing.Color textCheckedNormalColor;
-        private System.Drawing.Color backCheckedEnterColor;
-        private System.Drawing.Color textCheckedEnterColor;
-        private System.Drawing.ContentAlignment textAlign;
+        private Color borderUnCheckedColor;
+        private Color borderCheckedColor;
+        private Color backUnCheckedNormalColor;
+        private Color textUnCheckedNormalColor;
+        private Color backUnCheckedEnterColor;
+        private Color textUncheckedEnterColor;
+        private Color backCheckedNormalColor;
+        private Color textCheckedNormalColor;
+        private Color backCheckedEnterColor;
+        private Color textCheckedEnterColor;
+        private ContentAlignment textAlign;
         private bool icoVisible;
-        private System.Drawing.ContentAlignment icoAlign;
-        private System.Drawing.Size icoSize;
+        private ContentAlignment icoAlign;
+        private Size icoSize;
         private ImageIndexer icoUnCheckedIndexer;
         private ImageIndexer icoCheckedIndexer;
         private MouseButtons mousedowntype;
@@ -1205,6 +1205,6 @@ namespace QUASAREL
         private bool animationing;
         private double animationAllTime;
         private double animationUsedTime;
-        private System.Drawing.Point animationpoint;
+        private Point animationpoint;
     }
 }
