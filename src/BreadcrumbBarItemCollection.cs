@@ -17,7 +17,7 @@ namespace QUASAREL
         /// still receive this value as their Owner.
         /// </summary>
         private BreadcrumbBar owner;
-        private ArrayList navigationBarItemList = new ArrayList();  //内部存储
+        private ArrayList breadcrumbBarItemList = new ArrayList();  //内部存储
 
         internal BreadcrumbBarItemCollection(BreadcrumbBar owner)
         {
@@ -34,10 +34,10 @@ namespace QUASAREL
         {
             // A snapshot array is enumerated, so adding or removing items inside a foreach does
             // not throw. The loop still sees the contents as they were when it started.
-            BreadcrumbBarItem[] items = new BreadcrumbBarItem[navigationBarItemList.Count];
+            BreadcrumbBarItem[] items = new BreadcrumbBarItem[breadcrumbBarItemList.Count];
             for (int i = 0; i < items.Length; i++)
             {
-                items[i] = (BreadcrumbBarItem)navigationBarItemList[i];
+                items[i] = (BreadcrumbBarItem)breadcrumbBarItemList[i];
             }
             return items.GetEnumerator();
         }
@@ -57,7 +57,7 @@ namespace QUASAREL
             {
                 // The target needs Count slots from index onward. Array.SetValue throws otherwise,
                 // possibly after part of the items were copied.
-                array.SetValue(navigationBarItemList[i], i + index);
+                array.SetValue(breadcrumbBarItemList[i], i + index);
             }
         }
 
@@ -66,7 +66,7 @@ namespace QUASAREL
         /// </summary>
         public int Count
         {
-            get { return navigationBarItemList.Count; }
+            get { return breadcrumbBarItemList.Count; }
         }
         
         /// <summary>
@@ -128,7 +128,7 @@ namespace QUASAREL
 
             // Owner is set before layout so later edits to the item reach this bar.
             item.Owner = owner;
-            navigationBarItemList.Add(item);
+            breadcrumbBarItemList.Add(item);
 
             if (owner != null)
             {
@@ -146,11 +146,11 @@ namespace QUASAREL
         {
             // Every item is detached first. Otherwise their later edits would still try to reach
             // this bar.
-            for (int i = 0; i < navigationBarItemList.Count; i++)
+            for (int i = 0; i < breadcrumbBarItemList.Count; i++)
             {
-                ((BreadcrumbBarItem)navigationBarItemList[i]).Owner = null;
+                ((BreadcrumbBarItem)breadcrumbBarItemList[i]).Owner = null;
             }
-            navigationBarItemList.Clear();
+            breadcrumbBarItemList.Clear();
             if(owner != null)
             {
                 owner.InitializeRectangle();
@@ -198,7 +198,7 @@ namespace QUASAREL
             {
                 // ArrayList.IndexOf matches by Equals, which the item type leaves as reference
                 // identity. Two items with the same text are therefore different entries.
-                return navigationBarItemList.IndexOf(item);
+                return breadcrumbBarItemList.IndexOf(item);
             }
             else
                 return -1;
@@ -217,7 +217,7 @@ namespace QUASAREL
                 return null;
             }
             else
-                return (BreadcrumbBarItem)navigationBarItemList[index];
+                return (BreadcrumbBarItem)breadcrumbBarItemList[index];
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace QUASAREL
             ArrayList list = new ArrayList();
             for (int i = 0; i < index; i++)
             {
-                list.Add(navigationBarItemList[i]);
+                list.Add(breadcrumbBarItemList[i]);
             }
 
             item.Owner = owner;
@@ -267,10 +267,10 @@ namespace QUASAREL
             // Count still reads the old list here, because the swap has not happened yet.
             for (int i = index; i < Count; i++)
             {
-                list.Add(navigationBarItemList[i]);
+                list.Add(breadcrumbBarItemList[i]);
             }
 
-            navigationBarItemList = list;
+            breadcrumbBarItemList = list;
 
             if (owner != null)
             {
@@ -324,11 +324,11 @@ namespace QUASAREL
             }
             // If the item is not in the list, the list and the item's Owner are left unchanged,
             // but the bar is still laid out again.
-            if (navigationBarItemList.Contains(item))
+            if (breadcrumbBarItemList.Contains(item))
             {
                 item.Owner = null;
             }
-            navigationBarItemList.Remove(item);
+            breadcrumbBarItemList.Remove(item);
 
             if (owner != null)
             {
@@ -344,9 +344,9 @@ namespace QUASAREL
         /// <param name="index">要移除的从零开始的索引。</param>
         public void RemoveAt(int index)
         {
-            ((BreadcrumbBarItem)navigationBarItemList[index]).Owner = null;
+            ((BreadcrumbBarItem)breadcrumbBarItemList[index]).Owner = null;
             // An out-of-range index has already thrown on the read above, before anything changed.
-            navigationBarItemList.RemoveAt(index);
+            breadcrumbBarItemList.RemoveAt(index);
 
             if (owner != null)
             {
@@ -363,7 +363,7 @@ namespace QUASAREL
         /// <returns>指定索引处的元素。</returns>
         public BreadcrumbBarItem this[int index]
         {
-            get { return (BreadcrumbBarItem)navigationBarItemList[index]; }
+            get { return (BreadcrumbBarItem)breadcrumbBarItemList[index]; }
             set
             {
                 if (value == null)
@@ -377,11 +377,11 @@ namespace QUASAREL
                     throw new ArgumentException("BreadcrumbBarItem选项不应该同时被添加到多个地方，请先从原有地方移除再添加");
                 }
 
-                ((BreadcrumbBarItem)navigationBarItemList[index]).Owner = null;
+                ((BreadcrumbBarItem)breadcrumbBarItemList[index]).Owner = null;
                 // The replaced item was detached just above, so it can be added elsewhere
                 // afterwards.
                 value.Owner = owner;
-                navigationBarItemList[index] = value;
+                breadcrumbBarItemList[index] = value;
 
                 if (owner != null)
                 {
@@ -398,7 +398,7 @@ namespace QUASAREL
             {
                 // Reading through IList returns the stored object as is. Every write path stores
                 // only BreadcrumbBarItem.
-                return navigationBarItemList[index];
+                return breadcrumbBarItemList[index];
             }
             set
             {
@@ -414,9 +414,9 @@ namespace QUASAREL
                 {
                     throw new ArgumentException("BreadcrumbBarItem选项不应该同时被添加到多个地方，请先从原有地方移除再添加");
                 }
-                ((BreadcrumbBarItem)navigationBarItemList[index]).Owner = null;
+                ((BreadcrumbBarItem)breadcrumbBarItemList[index]).Owner = null;
                 ((BreadcrumbBarItem)value).Owner = owner;
-                navigationBarItemList[index] = value;
+                breadcrumbBarItemList[index] = value;
                 if(owner != null)
                 {
                     owner.InitializeRectangle();

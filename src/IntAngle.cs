@@ -751,7 +751,7 @@ namespace QUASAREL
             int pointerW = (Math.Max(2, (int)(plateregionradius * this.PointerSizeMagnification / 100F))) / 2;
             // This is the gap between the pointer and the rim. It is at least 2 pixels scaled for
             // DPI and at least the pointer radius.
-            int rectangleside = Math.Max((int)Math.Ceiling(2F * ScaleDpi), pointerW);
+            int rimgap = Math.Max((int)Math.Ceiling(2F * ScaleDpi), pointerW);
             Point platecenter = new Point(ClientRectangle.X + ClientRectangle.Width / 2, ClientRectangle.Y + ClientRectangle.Height / 2);
             RectangleF plateregion = new RectangleF(platecenter.X - plateregionradius, platecenter.Y - plateregionradius, plateregionradius * 2, plateregionradius * 2);
             if (this.ReferenceAngleLineVisible == true)
@@ -773,7 +773,7 @@ namespace QUASAREL
             // center sits inside the rim by the gap plus the pointer radius. Example: 60x60 at
             // scale 1 with the line hidden gives radius 28, pointerW 4, gap 4, center 20 from the
             // middle.
-            PointF pointerpoint = ControlHelper.CalculatePointForAngle(platecenter, plateregionradius - rectangleside - pointerW, this.ReferenceAngle + Angle);
+            PointF pointerpoint = ControlHelper.CalculatePointForAngle(platecenter, plateregionradius - rimgap - pointerW, this.ReferenceAngle + Angle);
             SolidBrush pointerBrush = new SolidBrush(ControlHelper.ConvertToAutoColor(this, this.PointerColor));
             g.FillEllipse(pointerBrush, new RectangleF(pointerpoint.X - pointerW, pointerpoint.Y - pointerW, pointerW * 2, pointerW * 2));
             pointerBrush.Dispose();
@@ -783,9 +783,9 @@ namespace QUASAREL
                 Size angletextsize = g.MeasureString(angletext, Font, int.MaxValue, StringFormat.GenericTypographic).ToSize();
                 // The text color is chosen against the plate color, since the text sits on the
                 // plate and not on BackColor.
-                SolidBrush backText = new SolidBrush(ControlHelper.ConvertToForeColorByBackColor(this, this.PlateBackColor, this.ForeColor));
-                g.DrawString(angletext, Font, backText, new PointF(platecenter.X - angletextsize.Width / 2F, platecenter.Y - angletextsize.Height / 2 + angletextsize.Height / 10), StringFormat.GenericTypographic);
-                backText.Dispose();
+                SolidBrush textBrush = new SolidBrush(ControlHelper.ConvertToForeColorByBackColor(this, this.PlateBackColor, this.ForeColor));
+                g.DrawString(angletext, Font, textBrush, new PointF(platecenter.X - angletextsize.Width / 2F, platecenter.Y - angletextsize.Height / 2 + angletextsize.Height / 10), StringFormat.GenericTypographic);
+                textBrush.Dispose();
             }
         }
 
