@@ -127,28 +127,28 @@ namespace QUASAREL.Design
             if (mousedownobject != null && btn.Tag != null && btn.Tag is AnomalyButtonMoveEditorTypes)
             {
                 PointFR p = PointFR.ConvertFrom(btn.PointToClient(Control.MousePosition));
-                PointFR mp = new PointFR(p.X - mousedownpoint.X, p.Y - mousedownpoint.Y);
+                PointFR offset = new PointFR(p.X - mousedownpoint.X, p.Y - mousedownpoint.Y);
                 AnomalyButtonMoveEditorTypes types = (AnomalyButtonMoveEditorTypes)btn.Tag;
-                PointFR po = PointFR.Empty;
+                PointFR location = PointFR.Empty;
                 // Left and right move only X, top and bottom move only Y, and centre moves both.
                 // The result is divided by ScaleDpi back to unscaled units. A 9-pixel drag to the
                 // right from (15, 30) at ScaleDpi 1.5 stores (16, 20).
                 if (types == AnomalyButtonMoveEditorTypes.Move_Left || types == AnomalyButtonMoveEditorTypes.Move_Right)
                 {
-                    po = new PointFR((float)Math.Round((mousedownobjectpoint.X + mp.X) / ab.ScaleDpi, 2), (float)Math.Round(mousedownobjectpoint.Y / ab.ScaleDpi, 2));
+                    location = new PointFR((float)Math.Round((mousedownobjectpoint.X + offset.X) / ab.ScaleDpi, 2), (float)Math.Round(mousedownobjectpoint.Y / ab.ScaleDpi, 2));
                 }
                 else if (types == AnomalyButtonMoveEditorTypes.Move_Top || types == AnomalyButtonMoveEditorTypes.Move_Bottom)
                 {
-                    po = new PointFR((float)Math.Round(mousedownobjectpoint.X / ab.ScaleDpi, 2), (float)Math.Round((mousedownobjectpoint.Y + mp.Y) / ab.ScaleDpi, 2));
+                    location = new PointFR((float)Math.Round(mousedownobjectpoint.X / ab.ScaleDpi, 2), (float)Math.Round((mousedownobjectpoint.Y + offset.Y) / ab.ScaleDpi, 2));
                 }
                 else if (types == AnomalyButtonMoveEditorTypes.Move_Center)
                 {
-                    po = new PointFR((float)Math.Round((mousedownobjectpoint.X + mp.X) / ab.ScaleDpi, 2), (float)Math.Round((mousedownobjectpoint.Y + mp.Y) / ab.ScaleDpi, 2));
+                    location = new PointFR((float)Math.Round((mousedownobjectpoint.X + offset.X) / ab.ScaleDpi, 2), (float)Math.Round((mousedownobjectpoint.Y + offset.Y) / ab.ScaleDpi, 2));
                 }
 
                 // The value is set through the property descriptor rather than directly, so the
                 // designer is told of the change.
-                TypeDescriptor.GetProperties(ab)["FocusGradualLocation"].SetValue(ab, po);
+                TypeDescriptor.GetProperties(ab)["FocusGradualLocation"].SetValue(ab, location);
             }
         }
         private void Anchor_Btn_Click(object sender, EventArgs e)
@@ -159,54 +159,54 @@ namespace QUASAREL.Design
             Rectangle r = ab.ClientRectangle;
             // This is the diameter in scaled pixels, rounded up to whole pixels. A radius of 20 at
             // ScaleDpi 1.5 gives 60 by 60.
-            float rd = ab.FocusGradualRadius * ab.ScaleDpi;
-            Size size = Size.Ceiling(new SizeF(rd * 2, rd * 2));
+            float radius = ab.FocusGradualRadius * ab.ScaleDpi;
+            Size size = Size.Ceiling(new SizeF(radius * 2, radius * 2));
             RectangleF rf = new RectangleF((float)Math.Round(ab.FocusGradualLocation.X * ab.ScaleDpi, 2), (float)Math.Round(ab.FocusGradualLocation.Y * ab.ScaleDpi, 2), size.Width, size.Height);
-            float v = 0;
-            float h = 0;
+            float dx = 0;
+            float dy = 0;
             // Each snap puts the location half a diameter in from the chosen edges. With a
             // 60-pixel diameter and a client right edge of 200, Anchor_Right gives X = 170 scaled,
             // which is stored as 113.33 at ScaleDpi 1.5.
             if (types == AnomalyButtonMoveEditorTypes.Anchor_Left)
             {
-                v = rf.Width / 2 - rf.X;
+                dx = rf.Width / 2 - rf.X;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_Right)
             {
-                v = r.Right - rf.Width / 2 - rf.X;
+                dx = r.Right - rf.Width / 2 - rf.X;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_Top)
             {
-                h = rf.Height / 2 - rf.Y;
+                dy = rf.Height / 2 - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_Bottom)
             {
-                h = r.Bottom - rf.Height / 2 - rf.Y;
+                dy = r.Bottom - rf.Height / 2 - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_LeftTop)
             {
-                v = rf.Width / 2 - rf.X;
-                h = rf.Height / 2 - rf.Y;
+                dx = rf.Width / 2 - rf.X;
+                dy = rf.Height / 2 - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_RightTop)
             {
-                v = r.Right - rf.Width / 2 - rf.X;
-                h = rf.Height / 2 - rf.Y;
+                dx = r.Right - rf.Width / 2 - rf.X;
+                dy = rf.Height / 2 - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_LeftBottom)
             {
-                v = rf.Width / 2 - rf.X;
-                h = r.Bottom - rf.Height / 2 - rf.Y;
+                dx = rf.Width / 2 - rf.X;
+                dy = r.Bottom - rf.Height / 2 - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_RightBottom)
             {
-                v = r.Right - rf.Width / 2 - rf.X;
-                h = r.Bottom - rf.Height / 2 - rf.Y;
+                dx = r.Right - rf.Width / 2 - rf.X;
+                dy = r.Bottom - rf.Height / 2 - rf.Y;
             }
 
             // An axis not named by the button keeps its offset at zero, so it stays where it was.
-            PointFR po = new PointFR((float)Math.Round((rf.X + v) / ab.ScaleDpi, 2), (float)Math.Round((rf.Y + h) / ab.ScaleDpi, 2));
-            TypeDescriptor.GetProperties(ab)["FocusGradualLocation"].SetValue(ab, po);
+            PointFR location = new PointFR((float)Math.Round((rf.X + dx) / ab.ScaleDpi, 2), (float)Math.Round((rf.Y + dy) / ab.ScaleDpi, 2));
+            TypeDescriptor.GetProperties(ab)["FocusGradualLocation"].SetValue(ab, location);
         }
     }
 }

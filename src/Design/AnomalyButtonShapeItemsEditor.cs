@@ -118,7 +118,7 @@ namespace QUASAREL.Design
             if (mousedownobjectarr != null && btn.Tag != null && btn.Tag is AnomalyButtonMoveEditorTypes)
             {
                 PointF p = btn.PointToClient(Control.MousePosition);
-                PointF mp = new PointF(p.X - mousedownpoint.X, p.Y - mousedownpoint.Y);
+                PointF offset = new PointF(p.X - mousedownpoint.X, p.Y - mousedownpoint.Y);
                 AnomalyButtonMoveEditorTypes types = (AnomalyButtonMoveEditorTypes)btn.Tag;
 
                 // A fresh array on every move leaves the snapshot untouched for the next move.
@@ -128,7 +128,7 @@ namespace QUASAREL.Design
                     //横坐标进行修正
                     for (int i = 0; i < mousedownobjectarr.Length; i++)
                     {
-                        pList[i] = new PointF(mousedownobjectarr[i].X + mp.X, mousedownobjectarr[i].Y);
+                        pList[i] = new PointF(mousedownobjectarr[i].X + offset.X, mousedownobjectarr[i].Y);
                     }
                 }
                 else if (types == AnomalyButtonMoveEditorTypes.Move_Top || types == AnomalyButtonMoveEditorTypes.Move_Bottom)
@@ -136,7 +136,7 @@ namespace QUASAREL.Design
                     //纵坐标进行修正
                     for (int i = 0; i < mousedownobjectarr.Length; i++)
                     {
-                        pList[i] = new PointF(mousedownobjectarr[i].X, mousedownobjectarr[i].Y + mp.Y);
+                        pList[i] = new PointF(mousedownobjectarr[i].X, mousedownobjectarr[i].Y + offset.Y);
                     }
                 }
                 else if (types == AnomalyButtonMoveEditorTypes.Move_Center)
@@ -144,7 +144,7 @@ namespace QUASAREL.Design
                     //横纵坐标进行修正
                     for (int i = 0; i < mousedownobjectarr.Length; i++)
                     {
-                        pList[i] = new PointF(mousedownobjectarr[i].X + mp.X, mousedownobjectarr[i].Y + mp.Y);
+                        pList[i] = new PointF(mousedownobjectarr[i].X + offset.X, mousedownobjectarr[i].Y + offset.Y);
                     }
                 }
                 // The points are converted back to the unscaled string form and set through the
@@ -167,54 +167,54 @@ namespace QUASAREL.Design
             gp.AddClosedCurve(pf);
             rf = gp.GetBounds();
             gp.Dispose();
-            float v = 0;
-            float h = 0;
-            // The offsets v and h shift every point by the same amount, so the shape keeps its
-            // form. With bounds at X 10 and width 80 in a 120-wide client, Anchor_Right gives v =
-            // 30 and moves the bounds to 40..120. Anchor_Left gives v = -10.
+            float dx = 0;
+            float dy = 0;
+            // The offsets dx and dy shift every point by the same amount, so the shape keeps its
+            // form. With bounds at X 10 and width 80 in a 120-wide client, Anchor_Right gives dx =
+            // 30 and moves the bounds to 40..120. Anchor_Left gives dx = -10.
             if (types == AnomalyButtonMoveEditorTypes.Anchor_Left)
             {
-                v -= rf.X;
+                dx -= rf.X;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_Right)
             {
-                v = r.Right - rf.Width - rf.X;
+                dx = r.Right - rf.Width - rf.X;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_Top)
             {
-                h -= rf.Y;
+                dy -= rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_Bottom)
             {
-                h = r.Bottom - rf.Height - rf.Y;
+                dy = r.Bottom - rf.Height - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_LeftTop)
             {
                 // ClientRectangle starts at the origin, so r.X and r.Y are zero and the corner
                 // snaps match the single-edge snaps.
-                v = r.X - rf.X;
-                h = r.Y - rf.Y;
+                dx = r.X - rf.X;
+                dy = r.Y - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_RightTop)
             {
-                v = r.Right - rf.Width - rf.X;
-                h = r.Y - rf.Y;
+                dx = r.Right - rf.Width - rf.X;
+                dy = r.Y - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_LeftBottom)
             {
-                v = r.X - rf.X;
-                h = r.Bottom - rf.Height - rf.Y;
+                dx = r.X - rf.X;
+                dy = r.Bottom - rf.Height - rf.Y;
             }
             else if (types == AnomalyButtonMoveEditorTypes.Anchor_RightBottom)
             {
-                v = r.Right - rf.Width - rf.X;
-                h = r.Bottom - rf.Height - rf.Y;
+                dx = r.Right - rf.Width - rf.X;
+                dy = r.Bottom - rf.Height - rf.Y;
             }
 
             for (int i = 0; i < pf.Length; i++)
             {
-                pf[i].X = pf[i].X + v;
-                pf[i].Y = pf[i].Y + h;
+                pf[i].X = pf[i].X + dx;
+                pf[i].Y = pf[i].Y + dy;
             }
             TypeDescriptor.GetProperties(ab)["ShapeItems"].SetValue(ab, AnomalyButton.ScaleArrConvertToUnScaleStr(pf, ab.ScaleDpi));
         }
