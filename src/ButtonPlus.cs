@@ -223,7 +223,7 @@ namespace QUASAREL
         [Description("图标Index ")]
         [Category("杂项_图标")]
         [PropertyOrder(-173f)]
-        [DefaultValue((int)-1)]
+        [DefaultValue(-1)]
         [RefreshProperties(RefreshProperties.Repaint)]
         [TypeConverter(typeof(ImageIndexConverter))]
         [Localizable(true)]
