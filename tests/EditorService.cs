@@ -33,12 +33,14 @@ namespace QUASAREL.Tests
         public DialogResult ShowDialog(Form dialogForm) { return dialog(dialogForm); }
 
         /// <summary>
-        /// Edits the property through its own editor, as the property grid would.
+        /// Edits the property through its own editor and sets the value it returns, as the property grid does.
         /// </summary>
         public object Edit()
         {
             System.Drawing.Design.UITypeEditor editor = (System.Drawing.Design.UITypeEditor)PropertyDescriptor.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
-            return editor.EditValue(this, this, PropertyDescriptor.GetValue(Instance));
+            object value = editor.EditValue(this, this, PropertyDescriptor.GetValue(Instance));
+            PropertyDescriptor.SetValue(Instance, value);
+            return value;
         }
     }
 }

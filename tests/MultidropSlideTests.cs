@@ -107,14 +107,14 @@ namespace QUASAREL.Tests
         [Fact]
         public void AnomalyButtonEditors_SetTheirPropertiesFromTheirDropDowns()
         {
-            AnomalyButton button = new AnomalyButton() { Size = new Size(100, 60) };
+            AnomalyButton button = new AnomalyButton() { Size = new Size(200, 60) };
             form.Controls.Add(button);
 
             new EditorService(button, "ShapeItems", c => ((AnomalyButtonMoveEditorForm)c).Anchor_Right_Btn.PerformClick()).Edit();
             using (System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath())
             {
                 path.AddClosedCurve(AnomalyButton.UnScaleStrConvertToScaleArr(button.ShapeItems, 1));
-                Assert.Equal(100, path.GetBounds().Right, 1);
+                Assert.Equal(200, path.GetBounds().Right, 1);
             }
 
             new EditorService(button, "FocusGradualLocation", c => ((AnomalyButtonMoveEditorForm)c).Anchor_LeftTop_Btn.PerformClick()).Edit();

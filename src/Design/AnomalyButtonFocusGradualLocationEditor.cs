@@ -95,9 +95,9 @@ namespace QUASAREL.Design
 
             edSvc.DropDownControl(editForm);
 
-            // The incoming value is handed back unchanged. The new location is written live
-            // through the property descriptor while the panel is open.
-            return base.EditValue(context, provider, value);
+            // The new location is written live through the property descriptor while the panel
+            // is open, so the location as it stands now is handed back.
+            return ab.FocusGradualLocation;
         }
 
         private void Move_Btn_MouseDown(object sender, MouseEventArgs e)

@@ -55,8 +55,9 @@ namespace QUASAREL.Design
 
             edSvc.DropDownControl(editForm);
 
-            // The value is returned unchanged. The radius is written live as the slider moves.
-            return base.EditValue(context, provider, value);
+            // The radius is written live as the slider moves, so the radius as it stands now is
+            // returned.
+            return ab.FocusGradualRadius;
         }
 
         private void RadiusPositionsTb_ValueChanged(object sender, EventArgs e)

@@ -87,7 +87,7 @@ namespace QUASAREL.Design
 
             edSvc.DropDownControl(editForm);
 
-            return base.EditValue(context, provider, value);
+            return ab.ShapeItems;
         }
 
         private void Move_Btn_MouseDown(object sender, MouseEventArgs e)
